@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class M4A1 : Gun
+{
+    private void Awake()
+    {
+        Type = Item.Type.W_M4A1;
+        this.Status = Item.getItem(Type);
+        
+        this.reset();
+    }
+
+    override public void reset()
+    {
+        if (this.encAtks == null)
+        {
+            // Damage per upgrade level, indexed by ItemLevel-1.
+            this.encAtks = new int[this.Status.maxLevel];
+            this.encAtks[0] = SimpleEnc.encInt(75);
+            this.encAtks[1] = SimpleEnc.encInt(90);
+            this.encAtks[2] = SimpleEnc.encInt(105);
+            this.encAtks[3] = SimpleEnc.encInt(125);
+            this.encAtks[4] = SimpleEnc.encInt(145);
+        }
+
+        this.shotTime = 0.08f;
+        this.reloadTime = 2;
+        
+        this.rebound = 1.5f; // 약간의 랜덤
+
+        this.MaxBullet = 30;
+        this.reloadTime = 2;
+
+        base.reset();
+    }
+    
+    override public float shot(float x, float y)
+    {
+        // Returns 0 without firing when the gun is not ready or is empty; 0.5 is this gun's value
+        // for a fired shot.
+        if (!this.IsShotable) return 0;
+
+        base.shot(x, y);
+
+        return 0.5f;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UIWeapon : MonoBehaviour {
+
+    void Start () {
+    }
+
+	void Update () {
+	}
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class UZI : Gun
+{
+    private void Awake()
+    {
+        Type = Item.Type.W_UZI;
+        this.Status = Item.getItem(Type);
+        this.reset();
+    }
+
+    override public void reset()
+    {
+        if (this.encAtks == null)
+        {
+            this.encAtks = new int[this.Status.maxLevel];
+            // Damage per upgrade level, indexed by ItemLevel-1.
+            this.encAtks[0] = SimpleEnc.encInt(20);
+            this.encAtks[1] = SimpleEnc.encInt(25);
+            this.encAtks[2] = SimpleEnc.encInt(30);
+            this.encAtks[3] = SimpleEnc.encInt(35);
+            this.encAtks[4] = SimpleEnc.encInt(45);
+        }
+
+        this.atk = 2;
+
+        this.shotTime = 0.075f;
+        this.rebound = 2; // 약간의 랜덤
+
+        this.MaxBullet = 25;
+        this.reloadTime = 2;
+
+        base.reset();
+    }
+    /// <summary>
+    /// Update only forwards to the base.
+    /// </summary>
+    new protected void Update()
+    {
+        base.Update();
+    }
+
+    override public float shot(float x, float y)
+    {
+        // Returns 0 without firing when the gun is not ready or is empty; 0.3 is this gun's value
+        // for a fired shot.
+        if (!this.IsShotable) return 0;
+
+        base.shot(x, y);
+
+        return 0.3f;
+    }
+}
