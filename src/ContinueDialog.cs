@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class ContinueDialog : Dialog {
+	public enum eContinue { Continue = 0 }	// The new-game answer (0); any other answer is a continue.
 	public tk2dTextMesh continueWaveText;
 	private System.Action<int> onClickCallback;
 

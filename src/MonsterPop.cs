@@ -41,7 +41,7 @@ public class MonsterPop : MonoBehaviour {
 	
 	void generateMonster(MonsterEnum monster)
 	{
-		if(monster == null || monster.kind == MonsterEnum.Kind.Non) return;
+		if(monster == null || monster.kind == MonsterEnum.Kind.NONE) return;
 		
 		GameObject go = ObjectPool.Obtain(monster.kind.ToString());
 		

@@ -74,7 +74,8 @@ public class UIMainScene : MonoBehaviour
 		if(val == (int)ContinueDialog.eContinue.Continue) {
 			showWorldSelect();
 		} else {
-			// Declining to continue opens the controller selection under the UI root.
+			// Continuing (any non-zero answer) opens the controller selection under the UI root; the new
+			// game answer 0 equals eContinue.Continue and goes to world selection above.
 			UIManager.showSelectController(UI.self.transform, false);
 		}
 	}

@@ -51,7 +51,7 @@ public class UIManager {
 	/// <summary>
 	/// One-button alert: onOk becomes the yes callback and the no callback is always null.
 	/// </summary>
-	public static Dialog showDialog(Transform parent, string title, string text, Action onOk) {
+	public static Dialog showDialog(Transform parent, string title, string text, Action onOk = null) {
 		if(dialogAlert == null) {
 			GameObject obj = UnityEngine.Object.Instantiate(Resources.Load("UI/MessageBoxAlert", typeof(GameObject))) as GameObject;
 			dialogAlert = obj.GetComponent<Dialog>();

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// A body part that takes the player's pose. Player.setStatus passes the new state to every body
+/// part.
+/// </summary>
+public interface IStatus
+{
+	void setStatus(Player.Status status);
+}
