@@ -76,7 +76,7 @@ namespace Host
 			C<BackgroundShake>(bg);
 
 			GameObject popup;
-			Camera uiCam = UICamera(out popup);
+			Camera uiCam = HUD.UICam = UICamera(out popup);
 			AudioManager();
 			C<ParticlePool>(O("ParticlePool"));
 

@@ -17,31 +17,21 @@ public static class DB
 	private static Dictionary<string, Dictionary<string, string>> privates;
 
 	/// <summary>
-	/// Reads the store from disk, dropping values set since the last save. A missing or unreadable
-	/// file gives an empty store.
+	/// Reads the store from disk, dropping values set since the last save. A missing file gives an
+	/// empty store.
 	/// </summary>
 	public static void open()
 	{
 		share = null;
 		privates = null;
 
-		try
+		if(ES2.Exists(FILE + "?tag=" + SHARE_TAG))
 		{
-			if(ES2.Exists(FILE + "?tag=" + SHARE_TAG))
-			{
-				share = ES2.Load<Dictionary<string, string>>(FILE + "?tag=" + SHARE_TAG);
-			}
-			if(ES2.Exists(FILE + "?tag=" + PRIVATE_TAG))
-			{
-				privates = ES2.Load<Dictionary<string, Dictionary<string, string>>>(FILE + "?tag=" + PRIVATE_TAG);
-			}
+			share = ES2.Load<Dictionary<string, string>>(FILE + "?tag=" + SHARE_TAG);
 		}
-		catch(System.Exception e)
+		if(ES2.Exists(FILE + "?tag=" + PRIVATE_TAG))
 		{
-			// 저장 파일이 깨졌으면 빈 상태로 시작한다.
-			Debug.LogWarning("DB.open: " + FILE + " could not be read (" + e.Message + "); starting empty");
-			share = null;
-			privates = null;
+			privates = ES2.Load<Dictionary<string, Dictionary<string, string>>>(FILE + "?tag=" + PRIVATE_TAG);
 		}
 
 		if(share == null)

@@ -51,7 +51,7 @@ public class Gun : Weapon
         {
             endReload();
         }
-        else if (reloadBar != null)
+        else
         {
             reloadBar.gameObject.SetActive(true);
             reloadBar.set(reloadElapsed, reloadTotal);
@@ -67,30 +67,15 @@ public class Gun : Weapon
 
         AudioManager.instance.reloadStart.Play();
 
-        Player player = GameMap.Player;
-        reloadBar = player != null ? player.ReloadBar : null;
-
-        if (reloadTotal <= 0)
-        {
-            endReload();
-            return;
-        }
-
-        if (reloadBar != null)
-        {
-            reloadBar.gameObject.SetActive(true);
-            reloadBar.set(0, reloadTotal);
-        }
+        reloadBar = GameMap.Player.ReloadBar;
+        reloadBar.gameObject.SetActive(true);
+        reloadBar.set(0, reloadTotal);
     }
 
     private void endReload()
     {
         isReloading = false;
-        if (reloadBar != null)
-        {
-            reloadBar.gameObject.SetActive(false);
-        }
-        reloadBar = null;
+        reloadBar.gameObject.SetActive(false);
 
         this.CurBullet = this.MaxBullet;
         AudioManager.instance.reloadComplete.Play();
@@ -102,12 +87,11 @@ public class Gun : Weapon
     /// </summary>
     void OnDisable()
     {
-        if (isReloading && reloadBar != null)
+        if (isReloading)
         {
             reloadBar.gameObject.SetActive(false);
         }
         isReloading = false;
-        reloadBar = null;
     }
 
     protected void reduceBullet()
@@ -147,8 +131,7 @@ public class Gun : Weapon
         if (raycast.collider != null)
         {
             length = Vector3.Distance(point.transform.position, raycast.point);
-            Transform parent = raycast.transform.parent;
-            IMonster monster = parent != null ? parent.GetComponent(typeof(IMonster)) as IMonster : null;
+            IMonster monster = raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
             if (monster != null)
             {
                 // ItemLevel is 1-based; level 1 reads the first entry.
@@ -168,18 +151,11 @@ public class Gun : Weapon
         this.lookAtDir = dir.x;
 
         // 총구 화염 처리
-        if (airEffect != null)
-        {
-            airEffect.SetFrame(0);
-            airEffect.Play();
-        }
+        airEffect.SetFrame(0);
+        airEffect.Play();
 
-        AudioSource shotAudio = this.audio;
-        if (shotAudio != null)
-        {
-            shotAudio.time = 0;
-            shotAudio.Play();
-        }
+        this.audio.time = 0;
+        this.audio.Play();
 
         // 탄약 감소 처리
         this.reduceBullet();
@@ -202,8 +178,6 @@ public class Gun : Weapon
         if (raycast.collider == null) return null;
 
         Transform parent = raycast.transform.parent;
-        if (parent == null) return null;
-
         IMonster monster = parent.GetComponent(typeof(IMonster)) as IMonster;
         if (monster == null) return null;
 

@@ -23,9 +23,6 @@ public static class Leaderboard
 	/// </summary>
 	public static string ID = string.Empty;
 
-	// 서버에 닿지 못했을 때 콜백이 받는 답. UIRankDialog 는 -4 를 네트워크 오류로 보여준다.
-	private const string NETWORK_ERROR = "{\"status\":-4}";
-
 	private static Dictionary<string, string> cache = new Dictionary<string, string>();
 
 	/// <summary>
@@ -33,16 +30,7 @@ public static class Leaderboard
 	/// </summary>
 	public static void setget(string app, string id, int score, System.Action<string> callback)
 	{
-		string json;
-		try
-		{
-			json = RankingServer.SetGet(app, id, score);
-		}
-		catch(System.Exception e)
-		{
-			Debug.LogWarning("Leaderboard.setget: " + e.Message);
-			json = NETWORK_ERROR;
-		}
+		string json = RankingServer.SetGet(app, id, score);
 
 		answer(app, Type.Weekly, json, callback);
 	}
@@ -52,16 +40,7 @@ public static class Leaderboard
 	/// </summary>
 	public static void getRank(string app, string id, System.Action<string> callback)
 	{
-		string json;
-		try
-		{
-			json = RankingServer.GetRank(app, id);
-		}
-		catch(System.Exception e)
-		{
-			Debug.LogWarning("Leaderboard.getRank: " + e.Message);
-			json = NETWORK_ERROR;
-		}
+		string json = RankingServer.GetRank(app, id);
 
 		answer(app, Type.Total, json, callback);
 	}
@@ -72,16 +51,7 @@ public static class Leaderboard
 	/// </summary>
 	public static void setNick(string app, string id, string nick, System.Action<string> callback)
 	{
-		string json;
-		try
-		{
-			json = RankingServer.SetNick(app, id, nick);
-		}
-		catch(System.Exception e)
-		{
-			Debug.LogWarning("Leaderboard.setNick: " + e.Message);
-			json = NETWORK_ERROR;
-		}
+		string json = RankingServer.SetNick(app, id, nick);
 
 		RemoveAllCache();
 
@@ -134,10 +104,6 @@ public static class Leaderboard
 
 	private static bool isSuccess(string json)
 	{
-		if(string.IsNullOrEmpty(json))
-		{
-			return false;
-		}
 		JSON.JSONObject obj = JSON.JSONObject.Parse(json);
 		return obj != null && obj.ContainsKey("status") && (int)obj.GetNumber("status") == 0;
 	}

@@ -6,12 +6,9 @@ namespace Facebook
 {
 	public static class FB
 	{
-		public static bool IsInitialized { get; private set; }
-
-		/// <summary>Marks the plug-in ready and calls onInitComplete; nothing is contacted.</summary>
+		/// <summary>Calls onInitComplete; nothing is contacted.</summary>
 		public static void Init(Action onInitComplete, string appId, bool cookie, bool logging, bool status, bool xfbml, bool frictionlessRequests)
 		{
-			IsInitialized = true;
 			if (onInitComplete != null)
 			{
 				onInitComplete();
