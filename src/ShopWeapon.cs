@@ -96,6 +96,7 @@ public class ShopWeapon : MonoBehaviour
 	public void setType(Item.Type type)
 	{
 		this.type = type;
+		gameObject.name = type.ToString();
 		refresh();
 	}
 	
