@@ -2,7 +2,6 @@
 // paths "file?tag=name". A file lives in Application.persistentDataPath and holds a JSON object
 // mapping each tag to the JSON text of its value. Not the plug-in's code.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -15,32 +14,18 @@ public static class ES2
 	{
 		string file, tag;
 		Split(path, out file, out tag);
-		if (tag == null)
-		{
-			throw new ArgumentException("ES2.Save needs a path with ?tag=: " + path);
-		}
 		Directory.CreateDirectory(Application.persistentDataPath);
 		JsonObject tags = ReadTags(file) ?? new JsonObject();
 		tags[tag] = JsonSerializer.SerializeToNode(value);
 		File.WriteAllText(FullPath(file), tags.ToJsonString());
 	}
 
-	/// <summary>Reads the value under the path's tag; throws when the file or the tag is missing.</summary>
+	/// <summary>Reads the value under the path's tag.</summary>
 	public static T Load<T>(string path)
 	{
 		string file, tag;
 		Split(path, out file, out tag);
-		JsonObject tags = ReadTags(file);
-		if (tags == null)
-		{
-			throw new FileNotFoundException("ES2.Load: no file " + file, FullPath(file));
-		}
-		if (tag == null || !tags.ContainsKey(tag))
-		{
-			throw new KeyNotFoundException("ES2.Load: no tag " + tag + " in " + file);
-		}
-		JsonNode node = tags[tag];
-		return node == null ? default(T) : node.Deserialize<T>();
+		return ReadTags(file)[tag].Deserialize<T>();
 	}
 
 	/// <summary>Whether the file exists, or with a tag, whether the file holds that tag.</summary>
@@ -56,24 +41,10 @@ public static class ES2
 		return tags != null && tags.ContainsKey(tag);
 	}
 
-	/// <summary>Removes the file, or with a tag, only that tag.</summary>
+	/// <summary>Removes the file.</summary>
 	public static void Delete(string path)
 	{
-		string file, tag;
-		Split(path, out file, out tag);
-		if (tag == null)
-		{
-			if (File.Exists(FullPath(file)))
-			{
-				File.Delete(FullPath(file));
-			}
-			return;
-		}
-		JsonObject tags = ReadTags(file);
-		if (tags != null && tags.Remove(tag))
-		{
-			File.WriteAllText(FullPath(file), tags.ToJsonString());
-		}
+		File.Delete(FullPath(path));
 	}
 
 	static void Split(string path, out string file, out string tag)
@@ -107,14 +78,6 @@ public static class ES2
 		{
 			return null;
 		}
-		try
-		{
-			return JsonNode.Parse(File.ReadAllText(full)) as JsonObject ?? new JsonObject();
-		}
-		catch (JsonException)
-		{
-			Debug.LogWarning("ES2: " + file + " is not a save file; treating it as empty");
-			return new JsonObject();
-		}
+		return (JsonObject)JsonNode.Parse(File.ReadAllText(full));
 	}
 }
