@@ -85,7 +85,7 @@ namespace Host
 			ui.mainScene = HUD.MainMenu(root);
 			ui.gameScene = HUD.Game(root);
 			ui.revival = HUD.Revival(root);
-			ui.gameover = HUD.GameOver(root);
+			ui.gameover = HUD.GameOver(ui.gameScene.gameObject);
 			ui.missionComplete = HUD.MissionComplete(root);
 			ui.tutorial = HUD.Tutorial(root);
 			GameObject gold = Off(O("GoldInfo", root, 9, 6.3f));

@@ -20,6 +20,7 @@ public class UIPause : ConfigDialog
 	void onClickStart()
 	{
 		gameObject.SetActive(false);
+		UI.IsShownPauseUI = false;
 		GameMap.GameStart();
 		
 		AudioManager.instance.button.Play();
@@ -50,6 +51,7 @@ public class UIPause : ConfigDialog
 	void onClickExit()
 	{
 		gameObject.SetActive(false);
+		UI.IsShownPauseUI = false;
 		GameMap.hide();
 
 		UI.showMainSceneWithRank();
