@@ -8,8 +8,8 @@ namespace Tests
 	// and skills, skip, the tutorials and the back key.
 	public class DialogJobTests
 	{
-		const string NewRun = "wait 2\ntap Start\nwait 1\ntap 0\nwait 1\ntap TypeA\ntap SelectController/Start\nwait 0.5\n";
-		const string ContinueRun = "wait 2\ntap Start\nwait 0.5\ntap Continue\nwait 1\ntap TypeA\ntap SelectController/Start\nwait 0.5\n";
+		public const string NewRun = "wait 2\ntap Start\nwait 1\ntap 0\nwait 1\ntap TypeA\ntap SelectController/Start\nwait 0.5\n";
+		public const string ContinueRun = "wait 2\ntap Start\nwait 0.5\ntap Continue\nwait 1\ntap TypeA\ntap SelectController/Start\nwait 0.5\n";
 
 		// A data folder whose save holds the given values ("gold=400 W_USP=4"): gold and maxwave_N
 		// are shared values, the others the game's own.
