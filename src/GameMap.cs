@@ -17,7 +17,7 @@ public class GameMap : MonoBehaviour
     /// </summary>
     private int encWorld = SimpleEnc.encInt(1);
     private int encLastWave = SimpleEnc.encInt(1);
-    static int encWave;
+    static int encWave = SimpleEnc.encInt(1);
     private int encMonsterCount = SimpleEnc.encInt(0);
     static public int Wave
     {
