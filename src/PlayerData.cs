@@ -555,13 +555,13 @@ public class PlayerData
 		UserData.SetShareStr("id", Leaderboard.ID);
 		UserData.SetShareInt("gold", Gold);
 
-		// With no map or player loaded, the first weapon in WeaponList is stored as the equipped
-		// weapon.
+		// With no map or player loaded, the weapon last read from a save (the one the next run
+		// equips) is stored as the equipped weapon.
 		if(GameMap.instance != null 
 		   && GameMap.Player != null)
 			UserData.SetPrivateStr("gunner", "weapon", GameMap.Player.Weapon.Type.ToString());
 		else
-			UserData.SetPrivateStr("gunner", "weapon", Item.WeaponList[0].type.ToString());
+			UserData.SetPrivateStr("gunner", "weapon", publicDataWeaopn.ToString());
 		
 		UserData.SetPrivateInt("gunner", "heart", Heart);
 		UserData.SetPrivateInt("gunner", "level", Level);		
@@ -788,7 +788,7 @@ public class PlayerData
 				}
 				else if(item[0].Equals("score"))
 				{
-					Score = int.Parse(item[1]);
+					WaveScore = Score = int.Parse(item[1]);
 				}
 				else if(item[0].Equals("scorecrc"))
 				{
