@@ -41,6 +41,8 @@ namespace Host
 
 		public static UIGameScene Game(GameObject root)
 		{
+			MoveButtons.Clear();
+			HudButtons.Clear();
 			GameObject go = Off(O("Game", root));
 			var g = C<UIGameScene>(go);
 			GameObject top = g.topObject = O("Top", go);
