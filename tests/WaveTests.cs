@@ -9,9 +9,9 @@ namespace Tests
 	public class WaveTests
 	{
 		// A save with every world open; cont is the continue point (world*1000+wave, 0 for none).
-		public static string Save(int cont, string extra = "", int heart = 3, int score = 0)
+		public static string Save(int cont, string extra = "", int heart = 3, int score = 0, string data = null)
 		{
-			string data = HostRun.NewData();
+			data = data ?? HostRun.NewData();
 			File.WriteAllText(Path.Combine(data, "userdata.dat"), "{\"share\":{\"unlock_world_1\":\"1\",\"unlock_world_2\":\"1\",\"unlock_world_3\":\"1\"},"
 				+ "\"private\":{\"gunner\":{\"continue\":\"" + cont + "\",\"heart\":\"" + heart + "\",\"score\":\"" + score + "\",\"level\":\"10\",\"W_USP\":\"1\"" + extra + "}}}");
 			return data;
