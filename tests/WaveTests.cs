@@ -33,7 +33,7 @@ namespace Tests
 			Assert.NotEmpty(monsters);
 			Assert.All(monsters, l => Assert.StartsWith("object GameMap/" + kind + " ", l));
 			Assert.Contains(monsters, l => Math.Abs(X(l)) > 8);
-			Assert.Contains(run.Screens.Skip(2).Take(4), screen => HostRun.Text(screen, "HP/Text") != "100 / 100");
+			Assert.Contains(run.Screens.Skip(2).Take(3), screen => HostRun.Text(screen, "HP/Text") != "100 / 100");
 		}
 	}
 
