@@ -104,11 +104,10 @@ namespace Host
 			joystick.withoutList3D = HUD.HudButtons.ToArray();
 		}
 
+		// The main scene with a UIGameOverScene beside its UI, whose ranking the game over reveals.
 		static void GameOver()
 		{
-			GameObject popup;
-			UICamera(out popup);
-			AudioManager();
+			MainScene();
 			GameObject go = O("GameOverScene", UIRoot());
 			var scene = C<UIGameOverScene>(go);
 			scene.gameoverObject = Engine.Template(() => HUD.GameOver(null).gameObject);

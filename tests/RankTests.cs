@@ -158,7 +158,6 @@ namespace Tests
 			scene.show();
 			Do("wait 0.2\nnetwork on");
 			Assert.Equal("network error\\nplease check the network", HostRun.Text(Host.Program.Screen().ToArray(), "Error/Text"));
-			// UIGameOver's retry reveal (1.5 s on) asks UI.self, which this scene lacks; let it pass here.
 			Do("wait 1.5");
 			Environment.SetEnvironmentVariable("DEVICE_ACCOUNT", null);
 		}
