@@ -163,10 +163,36 @@ namespace UnityEngine
 			return Cast(origin, Vector2.zero, direction, distance, layerMask);
 		}
 
+		// The box, turned angle degrees counter-clockwise, swept along direction: on each axis of
+		// both boxes the span of travel where their shadows overlap; point is the first touched
+		// collider's point nearest the box's centre then.
 		public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1)
 		{
-			return Cast(origin, size / 2, direction, distance, layerMask);
+			var best = new RaycastHit2D();
+			Vector2 dir = direction.normalized, u = new Vector2((float)Math.Cos(angle * Math.PI / 180), (float)Math.Sin(angle * Math.PI / 180)), v = new Vector2(-u.y, u.x);
+			foreach (Collider2D col in Live(layerMask))
+			{
+				Vector2 min, max;
+				col.Box(out min, out max);
+				Vector2 c = (min + max) / 2, h = (max - min) / 2;
+				float t0 = 0, t1 = distance;
+				foreach (Vector2 n in new[] { new Vector2(1, 0), Vector2.up, u, v })
+				{
+					float r = h.x * Math.Abs(n.x) + h.y * Math.Abs(n.y) + size.x / 2 * Math.Abs(Dot(u, n)) + size.y / 2 * Math.Abs(Dot(v, n));
+					float o = Dot(origin - c, n), dn = Dot(dir, n);
+					if (Math.Abs(dn) < 1e-9f) { if (Math.Abs(o) > r) t0 = float.MaxValue; continue; }
+					float a = (-r - o) / dn, b = (r - o) / dn;
+					t0 = Math.Max(t0, Math.Min(a, b)); t1 = Math.Min(t1, Math.Max(a, b));
+				}
+				if (t0 > t1 || (best.collider != null && t0 >= best.distance)) continue;
+				Vector2 at = origin + dir * t0;
+				best.collider = col; best.distance = t0;
+				best.point = new Vector2(Mathf.Clamp(at.x, min.x, max.x), Mathf.Clamp(at.y, min.y, max.y));
+			}
+			return best;
 		}
+
+		static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 
 		// The nearest box along the normalised direction; a ray that starts inside a box hits it at
 		// its origin, and a zero direction finds a box containing the origin.
