@@ -1,5 +1,6 @@
 // The main scene's screens under the UI root: the main menu, the game's HUD and controls, revival,
-// game over, mission complete and the tutorial.
+// game over and mission complete (inside the game's screen, which takes them along when the menu
+// comes back) and the tutorial.
 using System.Collections.Generic;
 using UnityEngine;
 using static Host.B;

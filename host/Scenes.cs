@@ -85,8 +85,8 @@ namespace Host
 			ui.mainScene = HUD.MainMenu(root);
 			ui.gameScene = HUD.Game(root);
 			ui.revival = HUD.Revival(root);
-			ui.gameover = HUD.GameOver(root);
-			ui.missionComplete = HUD.MissionComplete(root);
+			ui.gameover = HUD.GameOver(ui.gameScene.gameObject);
+			ui.missionComplete = HUD.MissionComplete(ui.gameScene.gameObject);
 			ui.tutorial = HUD.Tutorial(root);
 			GameObject gold = Off(O("GoldInfo", root, 9, 6.3f));
 			C<UIGold>(gold).textMesh = Text("Gold", gold, "0");
