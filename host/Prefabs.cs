@@ -152,7 +152,9 @@ namespace Host
 			l.Jump = Off(O("Jump", legs));
 			p.bodies = new[] { p.topMoveObject, legs };
 			p.weaponParent = O("WeaponParent", go, 0.2f, 1.7f);
-			Gun(Item.Type.W_USP).transform.parent = p.weaponParent.transform;
+			Transform usp = Gun(Item.Type.W_USP).transform;
+			usp.parent = p.weaponParent.transform;
+			usp.localPosition = Vector3.zero;
 			GameObject reload = Off(O("ReloadBar", go, 0, 3));
 			p.ReloadBar = C<ReloadBar>(reload);
 			p.ReloadBar.sprite = Sliced("Bar", reload);

@@ -27,7 +27,7 @@ namespace Tests
 		[Fact]
 		public void ASecondTapWithinHalfASecondJumpsAndTheCameraFollowsBetweenTheWalls()
 		{
-			Player player = Run("\"level\":\"1\"");
+			Player player = Run("\"level\":\"1\",\"S_HP\":\"20\"");
 			Do("key RightArrow", "wait 0.4", "key RightArrow", "wait 0.1");
 			Assert.True(player.transform.position.y > -4);
 			Do("wait 1.5");
@@ -127,6 +127,20 @@ namespace Tests
 			Assert.True(UI.IsShownGameOver);
 			Assert.True(Program.Find("GameOver/GameOverText").activeInHierarchy);
 			Assert.Equal(1, PlayerData.ContinueWave());
+		}
+
+		[Fact]
+		public void TheSticksFirstTouchTurnsTheGunOntoAMonsterInItsPath()
+		{
+			Player player = Run("\"level\":\"1\",\"W_FAMAS\":\"1\"");
+			player.eqiupWeapon(Item.Type.W_FAMAS);
+			UI.JoystickType = 2;
+			UI.GameScene.ShowUI();
+			GameObject zombie = ObjectPool.Obtain("Zombie");
+			zombie.transform.position = new Vector3(6.7f, -4.5f, 0);
+			// The finger points 28 degrees up, over the zombie; the gun turns down onto its head.
+			Do("wait 0.1", "touch 1090 201");
+			Assert.InRange(player.LookAt, 17, 22);
 		}
 	}
 }

@@ -48,6 +48,7 @@ namespace Tests
 			Assert.Equal(new[] { 0f, -4.5f }, At(run.Screen(0)));
 			Assert.InRange(At(run.Screen(1))[0], 7.4f, 8);
 			Assert.InRange(At(run.Screen(2))[0], At(run.Screen(1))[0] - 15.5f, At(run.Screen(1))[0] - 14.5f);
+			Assert.Equal("12/12", HostRun.Text(run.Screen(2), "Bullets/Text"));
 			Assert.True(At(run.Screen(3))[1] > -3);
 			Assert.Equal(-4.5f, At(run.Screen(4))[1]);
 			Assert.True(HostRun.Shows(run.Screen(4), "sprite GameMap/Player/Shadow"));
@@ -57,13 +58,13 @@ namespace Tests
 		[Fact]
 		public void AFingerAimsAndFiresWithEitherControlSet()
 		{
-			HostRun a = HostRun.Ok(Device("\"level\":\"1\""), NewRun + "wait 2.5\ntouch 1000 234\nwait 0.5\nscreen\n" + Sweep(2));
+			HostRun a = HostRun.Ok(Device("\"level\":\"1\",\"S_HP\":\"20\""), NewRun + "wait 2.5\ntouch 1000 234\nwait 0.5\nscreen\n" + Sweep(2));
 			Assert.InRange(int.Parse(HostRun.Text(a.Screen(0), "Bullets/Text").Split('/')[0]), 1, 11);
 			Assert.True(Number(a.Screen(8), "Score/Text") > 0);
 
-			// Controls B: a finger on the stick, each new touch aimed too high, so only its turn onto a monster hits.
-			HostRun b = HostRun.Ok(Device("\"level\":\"1\""), NewRun.Replace("TypeA", "TypeB") + "wait 2.5\n"
-				+ Sweep(2, "untouch\ntouch 1090 201", "untouch\ntouch 1030 201"));
+			// Controls B: a finger on the stick's right or left turns the gun that way.
+			HostRun b = HostRun.Ok(Device("\"level\":\"1\",\"S_HP\":\"20\""), NewRun.Replace("TypeA", "TypeB") + "wait 2.5\n"
+				+ Sweep(2, "touch 1200 185", "touch 920 185"));
 			Assert.True(HostRun.Shows(b.Screen(0), "sprite TypeB/Stick/Background"));
 			Assert.True(Number(b.Screen(7), "Score/Text") > 0);
 		}
