@@ -25,11 +25,12 @@ namespace Tests
 		static void Do(params string[] lines) { foreach (string l in lines) Program.Do(l); }
 
 		[Fact]
-		public void ASecondTapWithinHalfASecondJumpsAndTheCameraFollowsBetweenTheWalls()
+		public void ASecondTapWithinHalfASecondJumpsOverTheShadowAndTheCameraFollowsBetweenTheWalls()
 		{
 			Player player = Run("\"level\":\"1\",\"S_HP\":\"20\"");
 			Do("key RightArrow", "wait 0.4", "key RightArrow", "wait 0.1");
 			Assert.True(player.transform.position.y > -4);
+			Assert.Equal(-4.5f, Program.Find("Player/Shadow").transform.position.y, 2);
 			Do("wait 1.5");
 			Assert.Equal(-4.5f, player.transform.position.y, 2);
 			Do("key RightArrow", "wait 0.6", "key RightArrow", "wait 0.1");

@@ -62,9 +62,9 @@ namespace Tests
 			Assert.InRange(int.Parse(HostRun.Text(a.Screen(0), "Bullets/Text").Split('/')[0]), 1, 11);
 			Assert.True(Number(a.Screen(8), "Score/Text") > 0);
 
-			// Controls B: a finger on the stick's right or left turns the gun that way.
+			// Controls B: a new finger on the stick, right or left of its centre, turns the gun that way.
 			HostRun b = HostRun.Ok(Device("\"level\":\"1\",\"S_HP\":\"20\""), NewRun.Replace("TypeA", "TypeB") + "wait 2.5\n"
-				+ Sweep(2, "touch 1200 185", "touch 920 185"));
+				+ Sweep(2, "untouch\ntouch 1200 185", "untouch\ntouch 920 185"));
 			Assert.True(HostRun.Shows(b.Screen(0), "sprite TypeB/Stick/Background"));
 			Assert.True(Number(b.Screen(7), "Score/Text") > 0);
 		}
