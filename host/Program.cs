@@ -44,6 +44,7 @@ namespace Host
 		/// <summary>Registers the prefabs and scenes and loads the first scene, as the engine does.</summary>
 		public static void Start()
 		{
+			Input.Reset();
 			Prefabs.Register();
 			Scenes.Register();
 			Engine.LoadScene("Splash");

@@ -62,6 +62,9 @@ namespace UnityEngine
 		}
 
 		internal static void EndFrame() { down.Clear(); up.Clear(); mouseDown = mouseUp = false; }
+
+		/// <summary>host/: a device just started: no key, button or finger down.</summary>
+		public static void Reset() { EndFrame(); held.Clear(); touches.Clear(); mouseHeld = false; }
 	}
 
 	public static class Screen
