@@ -7,13 +7,13 @@ namespace Host
 {
 	static class Dialogs
 	{
-		static GameObject Root<T>(string name, out T dialog, bool titled = true, float w = 16, float h = 10) where T : Dialog
+		static GameObject Root<T>(string name, out T dialog, float w, float h) where T : Dialog
 		{
 			var go = new GameObject(name);
 			go.layer = Scenes.UI;
 			Board(go, w, h);
 			dialog = C<T>(go);
-			dialog.title = Text("Title", go, titled ? name : "", 0, h / 2 - 1);
+			dialog.title = Text("Title", go, "", 0, h / 2 - 1);
 			dialog.text = Text("Text", go, "", 0, 1);
 			return go;
 		}
@@ -37,7 +37,7 @@ namespace Host
 		static GameObject MessageBox(string name, bool twoButtons)
 		{
 			Dialog d;
-			GameObject go = Root(name, out d, false, 12, 7);
+			GameObject go = Root(name, out d, 12, 7);
 			Button("Yes", go, go, "onClickYes", twoButtons ? -2.5f : 0, -2);
 			if (twoButtons) Button("No", go, go, "onClickNo", 2.5f, -2);
 			return go;
@@ -46,7 +46,7 @@ namespace Host
 		static GameObject ContinueBox()
 		{
 			ContinueDialog d;
-			GameObject go = Root("ContinueBox", out d, false, 12, 8);
+			GameObject go = Root("ContinueBox", out d, 12, 8);
 			d.title.text = "CONTINUE";
 			d.continueWaveText = Text("Wave", go, "", 0, 0.5f);
 			Button("Close", go, go, "onClickClose", 5, 3, 1.2f, 1.2f);
@@ -58,7 +58,7 @@ namespace Host
 		static GameObject SelectWorld()
 		{
 			Dialog d;
-			GameObject go = Root("SelectWorld", out d, false, 24, 12);
+			GameObject go = Root("SelectWorld", out d, 24, 12);
 			var list = C<UIWorldList>(go);
 			GameObject scroll = O("Scroll", go, 0, 0, -1);
 			list.scrollableArea = C<tk2dUIScrollableArea>(scroll);
@@ -111,7 +111,7 @@ namespace Host
 		static GameObject SelectController()
 		{
 			UIControlType d;
-			GameObject go = Root("SelectController", out d, false, 24, 12);
+			GameObject go = Root("SelectController", out d, 24, 12);
 			d.title.text = "CONTROLLER";
 			UIControlTypeB none;
 			UIControlTypeA noneA;
@@ -138,7 +138,7 @@ namespace Host
 		static GameObject ConfigBox()
 		{
 			ConfigDialog d;
-			GameObject go = Root("ConfigBox", out d, false, 14, 8);
+			GameObject go = Root("ConfigBox", out d, 14, 8);
 			d.title.text = "CONFIG";
 			Volumes(d, go);
 			Button("Close", go, go, "onClose", 6, 3, 1.2f, 1.2f);
@@ -148,7 +148,7 @@ namespace Host
 		static GameObject PauseBox()
 		{
 			UIPause d;
-			GameObject go = Root("PauseBox", out d, false, 24, 13);
+			GameObject go = Root("PauseBox", out d, 24, 13);
 			d.title.text = "PAUSE";
 			Volumes(d, go);
 			d.music.transform.localPosition = new Vector3(-5, 4.5f, 0);
@@ -191,7 +191,7 @@ namespace Host
 		static GameObject ShopDialog()
 		{
 			ShopDialog d;
-			GameObject go = Root("ShopDialog", out d, false, 26, 15);
+			GameObject go = Root("ShopDialog", out d, 26, 15);
 			d.shopPanel = O("ShopPanel", go);
 			C<ShopPanel>(d.shopPanel);
 			C<ItemList>(O("Items", d.shopPanel, 0, 6, -1)).type = ItemList.Type.Weapon;
@@ -220,7 +220,7 @@ namespace Host
 		static GameObject UpgradeSkillBox()
 		{
 			SkillDetailDialog d;
-			GameObject go = Root("UpgradeSkillBox", out d, false, 12, 8);
+			GameObject go = Root("UpgradeSkillBox", out d, 12, 8);
 			GameObject yes = O("Yes", go, -2.5f, -2.5f, -1);
 			d.collider = C<BoxCollider>(yes);
 			d.collider.size = new Vector3(3, 1.2f, 0.2f);
@@ -237,7 +237,7 @@ namespace Host
 		static GameObject RankDialog()
 		{
 			UIRankDialog d;
-			GameObject go = Root("RankDialog", out d, false, 22, 14);
+			GameObject go = Root("RankDialog", out d, 22, 14);
 			d.title.text = "RANKING";
 			d.weekSprite = Button("Weekly", go, go, "onClickWeekly", -7, 5.5f).GetComponent<tk2dSlicedSprite>();
 			d.weekText = Text("Text", d.weekSprite.gameObject, "WEEKLY");
@@ -309,7 +309,7 @@ namespace Host
 		static GameObject NicknameBox()
 		{
 			UINicknameDialog d;
-			GameObject go = Root("NicknameBox", out d, false, 12, 7);
+			GameObject go = Root("NicknameBox", out d, 12, 7);
 			d.title.text = "NICKNAME";
 			d.nick = Text("Nick", go, "", 0, 0);
 			d.defaultNick = Text("DefaultNick", go, "", 0, -1);
