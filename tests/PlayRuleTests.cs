@@ -51,6 +51,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ThreeStartsInARowKeepOneLivePlayer()
+		{
+			Run("\"level\":\"1\"");
+			for (int i = 0; i < 3; i++)
+			{
+				Do("tap showPauseDialog", "wait 0.5", "tap PauseBox/Start", "wait 0.5");
+				Assert.Single(Engine.SceneObjects(), go => go.activeInHierarchy && go.GetComponent<Player>() != null);
+			}
+		}
+
+		[Fact]
 		public void ATouchingMonsterHitsAtMostOncePerSecondForAtkTimesDefenceAndHealingComesEveryHalfSecond()
 		{
 			Player player = Run("\"level\":\"1\",\"S_HP\":\"20\",\"S_DEF\":\"4\",\"S_RECOVERY\":\"10\"");
