@@ -142,6 +142,11 @@ namespace Host
 					if (text == null) throw new CommandException(arg + " is no text");
 					text.text = line.Substring(line.IndexOf(arg, StringComparison.Ordinal) + arg.Length).Trim();
 					break;
+				case "load":
+					try { Application.LoadLevel(arg); }
+					catch (ArgumentException e) { throw new CommandException(e.Message); }
+					Frames(1);
+					break;
 				case "network":
 					if (arg != "on" && arg != "off") throw new CommandException("network on or off");
 					Application.internetReachability = arg == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;

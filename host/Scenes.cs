@@ -1,5 +1,5 @@
 // The scenes the engine would load, built in code: "Splash", "Main", and "GameOver" (a scene that
-// holds UIGameOverScene; nothing in the game loads it).
+// holds UIGameOverScene and its show button; nothing in the game loads it, the host's load does).
 using UnityEngine;
 using static Host.B;
 
@@ -110,6 +110,7 @@ namespace Host
 			MainScene();
 			GameObject go = O("GameOverScene", UIRoot());
 			var scene = C<UIGameOverScene>(go);
+			Button("show", go, go, "show", -10, -6);
 			scene.gameoverObject = Engine.Template(() => HUD.GameOver(null).gameObject);
 			scene.rankObject = Resources.Load("UI/RankDialog", typeof(GameObject)) as GameObject;
 		}

@@ -145,18 +145,11 @@ namespace Tests
 		public void TheGameOverSceneShowsGameOverAndTheWeeklyRankOrTheNetworkError()
 		{
 			Begin(RankTests.Board(HostRun.NewData(), "gunner", "player1@test:Me:300:300", "p2:Bob:900000:900000"));
-			Do("wait 2");
-			Engine.LoadScene("GameOver");
-			Do("wait 0.1");
-			var scene = Find<UIGameOverScene>(s => true);
-			scene.show();
-			Do("wait 0.2");
+			Do("wait 2\nload GameOver\nwait 0.1\ntap show\nwait 0.2");
 			string[] screen = Host.Program.Screen().ToArray();
 			Assert.Equal("GAME OVER", HostRun.Text(screen, "GameOver/GameOverText"));
 			Assert.Equal(new[] { "Bob", "Me" }, RankTests.Column(screen, "Nick"));
-			Do("network off");
-			scene.show();
-			Do("wait 0.2\nnetwork on");
+			Do("network off\ntap show\nwait 0.2\nnetwork on");
 			Assert.Equal("network error\\nplease check the network", HostRun.Text(Host.Program.Screen().ToArray(), "Error/Text"));
 			Do("wait 1.5");
 			Environment.SetEnvironmentVariable("DEVICE_ACCOUNT", null);
