@@ -70,6 +70,16 @@ namespace Host
 			return go;
 		}
 
+		// A vertical scrollable area over content, length long, of which visible shows at once.
+		public static tk2dUIScrollableArea Scroll(GameObject parent, GameObject content, float length, float visible)
+		{
+			var area = C<tk2dUIScrollableArea>(O("Scroll", parent, 0, 0, -1));
+			area.contentContainer = content;
+			area.ContentLength = length;
+			area.VisibleAreaLength = visible;
+			return area;
+		}
+
 		public static BoxCollider2D Box2D(GameObject go, float w, float h, float ox = 0, float oy = 0, bool trigger = false)
 		{
 			var c = C<BoxCollider2D>(go);

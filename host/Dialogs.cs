@@ -194,13 +194,18 @@ namespace Host
 			GameObject go = Root("ShopDialog", out d, 26, 15);
 			d.shopPanel = O("ShopPanel", go);
 			C<ShopPanel>(d.shopPanel);
-			C<ItemList>(O("Items", d.shopPanel, 0, 6, -1)).type = ItemList.Type.Weapon;
+			// Four rows of weapons, two of which show at once; three rows of skills, two at once.
+			GameObject items = O("Items", d.shopPanel, 0, 6, -1);
+			C<ItemList>(items).type = ItemList.Type.Weapon;
+			Scroll(d.shopPanel, items, 22, 11);
 			d.skillPanel = Off(O("SkillPanel", go));
+			GameObject skills = O("Skills", d.skillPanel);
+			Scroll(d.skillPanel, skills, 13.5f, 9);
 			for (int i = 0; i < Item.SkillList.Length; i++)
 			{
 				Item.status s = Item.SkillList[i];
 				GameObject tile = Tile<ShopSkill>(s.type.ToString());
-				tile.transform.parent = d.skillPanel.transform;
+				tile.transform.parent = skills.transform;
 				tile.transform.localPosition = new Vector3(i % 5 * 5 - 10, 3.5f - i / 5 * 4.5f, -1);
 				var skill = tile.GetComponent<ShopSkill>();
 				skill.skill = s.type;
@@ -234,22 +239,23 @@ namespace Host
 			return go;
 		}
 
+		// After game over the box sits at x -7, so what a job needs stays right of its local x -5.8.
 		static GameObject RankDialog()
 		{
 			UIRankDialog d;
 			GameObject go = Root("RankDialog", out d, 22, 14);
 			d.title.text = "RANKING";
-			d.weekSprite = Button("Weekly", go, go, "onClickWeekly", -7, 5.5f).GetComponent<tk2dSlicedSprite>();
+			d.weekSprite = Button("Weekly", go, go, "onClickWeekly", -5, 5.5f).GetComponent<tk2dSlicedSprite>();
 			d.weekText = Text("Text", d.weekSprite.gameObject, "WEEKLY");
-			d.totalSprite = Button("Total", go, go, "onClickTotal", -3, 5.5f).GetComponent<tk2dSlicedSprite>();
+			d.totalSprite = Button("Total", go, go, "onClickTotal", -1.8f, 5.5f).GetComponent<tk2dSlicedSprite>();
 			d.totalText = Text("Text", d.totalSprite.gameObject, "TOTAL");
-			d.profileSprite = Button("Profile", go, go, "onClickProfile", 1, 5.5f).GetComponent<tk2dSlicedSprite>();
+			d.profileSprite = Button("Profile", go, go, "onClickProfile", 1.4f, 5.5f).GetComponent<tk2dSlicedSprite>();
 			d.profileText = Text("Text", d.profileSprite.gameObject, "PROFILE");
 			Button("Close", go, go, "onClickClose", 10, 5.5f, 1.2f, 1.2f);
 
 			d.userlistScroll = O("UserList", go, 0, 4.5f, -1);
 			var scroll = C<tk2dUIScrollableArea>(O("Scroll", d.userlistScroll));
-			scroll.VisibleAreaLength = 8.8f;
+			scroll.VisibleAreaLength = 4.4f;
 			GameObject rows = O("Rows", d.userlistScroll);
 			scroll.contentContainer = rows;
 			scroll.sendMessageTarget = rows;
@@ -266,9 +272,9 @@ namespace Host
 				row.layer = Scenes.UI;
 				var r = C<UIUserRank>(row);
 				r.board = C<tk2dSlicedSprite>(row);
-				r.rank = Text("Rank", row, "", -6, 0);
+				r.rank = Text("Rank", row, "", -4.5f, 0);
 				r.userName = Text("Nick", row, "", -1, 0);
-				r.score = Text("Score", row, "", 5, 0);
+				r.score = Text("Score", row, "", 4, 0);
 				return row;
 			});
 

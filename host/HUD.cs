@@ -21,10 +21,11 @@ namespace Host
 			C<AudioSource>(go);
 			m.title = Sprite("Title", go, 0, 3).gameObject;
 			m.titleMask = C<tk2dUIMask>(O("TitleMask", go, 0, 3, -0.1f));
-			m.buttons = O("Buttons", go, 7, -2);
-			Button("Start", m.buttons, go, "onClickStart", 0, 1.5f);
-			Button("Rank", m.buttons, go, "onClickRank", 0, 0);
-			Button("Config", m.buttons, go, "onClickConfig", 0, -1.5f);
+			// show slides the buttons in to x 0 and hide out to 11, off the screen.
+			m.buttons = O("Buttons", go, 0, -2);
+			Button("Start", m.buttons, go, "onClickStart", 7, 1.5f);
+			Button("Rank", m.buttons, go, "onClickRank", 7, 0);
+			Button("Config", m.buttons, go, "onClickConfig", 7, -1.5f);
 			return m;
 		}
 

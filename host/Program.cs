@@ -98,13 +98,23 @@ namespace Host
 			if (box != null) centre = go.transform.TransformPoint(box.center);
 			else if (box2D != null) centre = go.transform.TransformPoint(new Vector3(box2D.offset.x, box2D.offset.y, 0));
 			else throw new CommandException(go.name + " has no collider");
+			Vector3? p = Through(go, centre);
+			if (p == null) throw new CommandException("no camera draws " + go.name);
+			if (!OnScreen(p.Value)) throw new CommandException(go.name + " is off the screen, at " + p.Value.x + " " + p.Value.y);
+			return new Vector3(p.Value.x, p.Value.y, 0);
+		}
+
+		// Where the camera that draws the object's layer shows the world point, or null when none draws it.
+		static Vector3? Through(GameObject go, Vector3 world)
+		{
 			foreach (Camera cam in Camera.allCameras)
-				if ((cam.cullingMask & (1 << go.layer)) != 0)
-				{
-					Vector3 p = cam.WorldToScreenPoint(centre);
-					return new Vector3(p.x, p.y, 0);
-				}
-			throw new CommandException("no camera draws " + go.name);
+				if ((cam.cullingMask & (1 << go.layer)) != 0) return cam.WorldToScreenPoint(world);
+			return null;
+		}
+
+		static bool OnScreen(Vector3 p)
+		{
+			return p.x >= 0 && p.x <= UnityEngine.Screen.width && p.y >= 0 && p.y <= UnityEngine.Screen.height;
 		}
 
 		public static void Do(string line)
@@ -168,7 +178,8 @@ namespace Host
 			var lines = new List<string>();
 			foreach (GameObject go in Engine.SceneObjects())
 			{
-				if (!go.activeInHierarchy) continue;
+				Vector3? at = go.activeInHierarchy ? Through(go, go.transform.position) : null;
+				if (at == null || !OnScreen(at.Value)) continue;
 				string path = Engine.PathOf(go);
 				var text = go.GetComponent<tk2dTextMesh>();
 				var sprite = go.GetComponent<tk2dBaseSprite>();

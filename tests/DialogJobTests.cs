@@ -63,8 +63,8 @@ namespace Tests
 		[Fact]
 		public void TheShopSellsEquipsAndUpgradesWeapons()
 		{
-			HostRun run = HostRun.Ok(Data("gold=650 W_USP=4 level=1"), NewRun + "tap showShopDialog\nwait 0.2\nscreen\ntap W_DP24\nscreen\n"
-				+ "tap MessageBoxAlert/Yes\ntap W_USP\nscreen\ntap Yes\nwait 0.2\nscreen\ntap W_UZI\ntap Yes\nwait 0.2\nscreen\n"
+			HostRun run = HostRun.Ok(Data("gold=650 W_USP=4 level=1"), NewRun + "tap showShopDialog\nwait 0.2\nscreen\nscroll ShopPanel/Scroll 1\ntap W_DP24\nscreen\n"
+				+ "tap MessageBoxAlert/Yes\nscroll ShopPanel/Scroll 0\ntap W_USP\nscreen\ntap Yes\nwait 0.2\nscreen\ntap W_UZI\ntap Yes\nwait 0.2\nscreen\n"
 				+ "tap W_USP\nwait 0.2\nscreen\ntap ShopDialog/Close\nwait 2\nscreen\n");
 			string[] shop = run.Screen(0);
 			Assert.Equal("650", HostRun.Text(shop, "Gold/Text"));

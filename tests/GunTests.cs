@@ -10,7 +10,7 @@ namespace Tests
 		public void AnOwnedGunEquippedInTheShopFiresReloadsAndKills()
 		{
 			HostRun run = HostRun.Ok(PlayTests.Device("\"level\":\"1\",\"W_FAMAS\":\"1\",\"S_HP\":\"20\""), PlayTests.NewRun
-				+ "wait 0.5\ntap showShopDialog\nwait 0.5\ntap W_FAMAS\nwait 0.2\ntap ShopDialog/Close\nwait 1.5\nscreen\n" + PlayTests.Sweep(2)
+				+ "wait 0.5\ntap showShopDialog\nwait 0.5\ntap W_FAMAS\nwait 0.2\ntap ShopDialog/Close\nwait 1.5\nscreen\nwait 2\n" + PlayTests.Sweep(2)
 				+ "untouch\nwait 1\nscreen\nwait 1\nscreen\n");
 			Assert.Equal("25/25", HostRun.Text(run.Screen(0), "Bullets/Text"));
 			Assert.True(HostRun.Shows(run.Screen(0), "sprite WeaponParent/W_FAMAS/Sprite"));

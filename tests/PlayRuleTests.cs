@@ -139,6 +139,8 @@ namespace Tests
 			Assert.True(UI.IsShownGameOver);
 			Assert.True(Program.Find("GameOver/GameOverText").activeInHierarchy);
 			Assert.Equal(1, PlayerData.ContinueWave());
+			// The game over's ranking reveal (1.5 s on) hides the menu of whatever scene is up then.
+			Do("wait 1.5");
 		}
 
 		[Fact]

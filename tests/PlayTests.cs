@@ -44,7 +44,7 @@ namespace Tests
 		public void ArrowsAndButtonsMoveTheDoubleTapJumpsAndShadowsFollow()
 		{
 			HostRun run = HostRun.Ok(Device("\"level\":\"1\",\"S_SPD\":\"10\""), NewRun + "wait 1\nscreen\npress RightArrow\nwait 0.5\nrelease RightArrow\nscreen\n"
-				+ "touch Left\nwait 1\nuntouch\nscreen\ntouch Left\nuntouch\nwait 0.1\ntouch Left\nwait 0.2\nscreen\nuntouch\nwait 1.5\nscreen\n");
+				+ "touch Left\nwait 1\nuntouch\nscreen\ntouch Left\nuntouch\nwait 0.1\ntouch Left\nwait 0.2\nscreen\nuntouch\nwait 4\nscreen\n");
 			Assert.Equal(new[] { 0f, -4.5f }, At(run.Screen(0)));
 			Assert.InRange(At(run.Screen(1))[0], 7.4f, 8);
 			Assert.InRange(At(run.Screen(2))[0], At(run.Screen(1))[0] - 15.5f, At(run.Screen(1))[0] - 14.5f);
@@ -117,7 +117,7 @@ namespace Tests
 			Assert.True(score > 0);
 			Assert.Equal("x 2", HostRun.Text(done, "HeartCount"));
 			Assert.Equal((score + 200000).ToString(), HostRun.Text(done, "TotalRow/Total"));
-			string[] menu = run.Screens.First(s => HostRun.Shows(s, "sprite Main/Buttons/Start"));
+			string[] menu = run.Screens.First(s => HostRun.Shows(s, "sprite UI/Main/Title"));
 			Assert.Null(HostRun.Text(menu, "GameOverText"));
 			Assert.Equal((score + 200000).ToString(), HostRun.Text(menu, "Rows/Row/Score"));
 			Assert.Contains("\"maxwave_0\":\"31\"", File.ReadAllText(Path.Combine(data, "userdata.dat")));

@@ -78,7 +78,8 @@ namespace Tests
 		{
 			string[] rows = Enumerable.Range(1, 15).Select(i => (i == 8 ? "player1@test" : "u" + i) + ":U" + i + ":" + (2000 - i * 10) + ":" + (2000 - i * 10)).ToArray();
 			HostRun run = HostRun.Ok(Board(HostRun.NewData(), "gunner_0", rows), Menu + "wait 1\nscroll UserList/Scroll 1\nscreen\nscroll UserList/Scroll 0.5\nscreen\nscroll UserList/Scroll 0\nscreen\n");
-			Assert.Equal(Enumerable.Range(3, 11).Select(i => i.ToString()), Column(run.Screen(0), "Rank"));
+			// Scrolling brings every row on screen: ranks 3 to 13, five above mine and five below.
+			Assert.Equal(Enumerable.Range(3, 11), run.Screens.Take(3).SelectMany(s => Column(s, "Rank")).Select(int.Parse).Distinct().Order());
 			Assert.True(HostRun.Shows(run.Screen(0), "sprite BottomDots"));
 			Assert.False(HostRun.Shows(run.Screen(0), "sprite TopDots"));
 			Assert.False(HostRun.Shows(run.Screen(1), "sprite BottomDots") || HostRun.Shows(run.Screen(1), "sprite TopDots"));
@@ -144,14 +145,14 @@ namespace Tests
 		[Fact]
 		public void TheGameOverSceneShowsGameOverAndTheWeeklyRankOrTheNetworkError()
 		{
-			Begin(RankTests.Board(HostRun.NewData(), "gunner", "player1@test:Me:300:300", "p2:Bob:900000:900000"));
+			Begin(RankTests.Board(HostRun.NewData(), "gunner_0", "player1@test:Me:300:300", "p2:Bob:900000:900000"));
 			Do("wait 2\nload GameOver\nwait 0.1\ntap show\nwait 0.2");
-			string[] screen = Host.Program.Screen().ToArray();
-			Assert.Equal("GAME OVER", HostRun.Text(screen, "GameOver/GameOverText"));
-			Assert.Equal(new[] { "Bob", "Me" }, RankTests.Column(screen, "Nick"));
-			Do("network off\ntap show\nwait 0.2\nnetwork on");
+			Assert.Equal("GAME OVER", HostRun.Text(Host.Program.Screen().ToArray(), "GameOver/GameOverText"));
+			// Its own ranking stays parked off the screen; the game over reveals the game's ranking.
+			Do("wait 2.3");
+			Assert.Equal(new[] { "Bob", "Me" }, RankTests.Column(Host.Program.Screen().ToArray(), "Nick"));
+			Do("network off\ntap show\nwait 2.5\nnetwork on");
 			Assert.Equal("network error\\nplease check the network", HostRun.Text(Host.Program.Screen().ToArray(), "Error/Text"));
-			Do("wait 1.5");
 			Environment.SetEnvironmentVariable("DEVICE_ACCOUNT", null);
 		}
 
@@ -160,7 +161,10 @@ namespace Tests
 			Application.persistentDataPath = HostRun.NewData();
 			Host.Program.Start();
 			Do("wait 2");
-			return ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/RankDialog", typeof(GameObject)))).GetComponent<UIRankDialog>();
+			var dialog = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/RankDialog", typeof(GameObject)))).GetComponent<UIRankDialog>();
+			dialog.transform.parent = UI.self.transform;	// on the screen, where the game shows it
+			dialog.transform.localPosition = Vector3.zero;
+			return dialog;
 		}
 
 		static string Answer(string now, string reset)

@@ -32,7 +32,7 @@ namespace Tests
 			Assert.Equal("/ 925", MaxHP(before));
 
 			HostRun run = HostRun.Ok(data, "wait 2\ntap Start\nwait 0.5\nscreen\ntap Continue\nwait 0.5\ntap TypeA\ntap SelectController/Start\n"
-				+ "tap showShopDialog\nwait 0.3\nscreen\ntap Skill\nscreen\ntap ShopDialog/Close\ntap showPauseDialog\ntap PauseBox/Exit\nwait 1\nkey Escape\nwait 1\n"
+				+ "wait 1\ntap showShopDialog\nwait 0.3\nscreen\ntap Skill\nscreen\ntap ShopDialog/Close\ntap showPauseDialog\ntap PauseBox/Exit\nwait 1\nkey Escape\nwait 1\n"
 				+ "tap Start\nwait 0.5\ntap NewGame\nwait 1\ntap 0\nwait 1\ntap TypeA\ntap SelectController/Start\nwait 0.5\nscreen\n");
 			Assert.Matches(@"^\( [23] WAVE \)$", HostRun.Text(run.Screen(0), "ContinueBox/Wave"));
 			string[] after = run.Screen(1);
@@ -40,7 +40,7 @@ namespace Tests
 				Assert.Equal(Line(before, item), Line(after, item));
 			Assert.Equal("/ 925", MaxHP(after));
 			Assert.True(HostRun.Shows(after, "sprite ShopPanel/Items/W_UZI/Pip1"));
-			Assert.EndsWith(" 11", HostRun.Text(run.Screen(2), "SkillPanel/S_HP/Cur"));
+			Assert.EndsWith(" 11", HostRun.Text(run.Screen(2), "Skills/S_HP/Cur"));
 			Assert.True(HostRun.Shows(run.Screen(3), "sprite Top/Skip/Sprite"));	// wave 1 is below world 0's best wave
 		}
 
@@ -48,7 +48,7 @@ namespace Tests
 		public void LeavingKeepsTheContinuePointAndLosingRemovesIt()
 		{
 			string data = MainMenuTests.Data("{\"share\":{\"unlock_world_3\":\"1\"},\"private\":{\"gunner\":{\"continue\":\"3029\",\"heart\":\"0\",\"W_USP\":\"1\"}}}");
-			HostRun.Ok(data, Continue + "tap showPauseDialog\ntap PauseBox/Exit\n");
+			HostRun.Ok(data, Continue + "wait 1\ntap showPauseDialog\ntap PauseBox/Exit\n");
 			HostRun run = HostRun.Ok(data, "wait 2\ntap Start\nwait 0.5\nscreen\ntap Continue\nwait 0.5\ntap TypeA\ntap SelectController/Start\nwait 14\nscreen\n");
 			Assert.Equal("( 29 WAVE )", HostRun.Text(run.Screen(0), "ContinueBox/Wave"));
 			Assert.True(HostRun.Shows(run.Screen(1), "sprite GameOver/Retry"));

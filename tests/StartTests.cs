@@ -23,5 +23,16 @@ namespace Tests
 			Assert.Contains("NoSuchButton", run.Err);
 			Assert.Equal("", run.Out.Trim());
 		}
+
+		[Fact]
+		public void WhatHasLeftTheScreenIsNeitherShownNorTapped()
+		{
+			// The ranking slides the menu's buttons off to the right; they stay active.
+			HostRun run = HostRun.Play(HostRun.NewData(), "wait 2\ntap Rank\nwait 1\nscreen\ntap Start\nscreen\n");
+			Assert.Equal(2, run.Code);
+			Assert.Contains("Start is off the screen", run.Err);
+			Assert.Single(run.Screens, s => s.Length > 0);
+			Assert.False(HostRun.Shows(run.Screen(0), "sprite Main/Buttons/Start"));
+		}
 	}
 }

@@ -134,7 +134,7 @@ namespace Tests
 			Play("Continue");
 			Assert.True(AudioManager.instance.bossMusic.isPlaying);
 			Assert.False(AudioManager.instance.music.isPlaying);
-			Host.Program.Do("wait 3");
+			Host.Program.Do("wait 5");
 			Assert.Contains(Host.Program.Screen(), l => l.StartsWith("object GameMap/WormKing "));
 		}
 
