@@ -117,7 +117,7 @@ namespace Tests
 			Assert.True(score > 0);
 			Assert.Equal("x 2", HostRun.Text(done, "HeartCount"));
 			Assert.Equal((score + 200000).ToString(), HostRun.Text(done, "TotalRow/Total"));
-			string[] menu = run.Screens.First(s => HostRun.Shows(s, "sprite UI/Main/Title"));
+			string[] menu = run.Screens.First(s => HostRun.Shows(s, "sprite UI/Main/Title") && HostRun.Shows(s, "sprite RankDialog/Board"));
 			Assert.Null(HostRun.Text(menu, "GameOverText"));
 			Assert.Equal((score + 200000).ToString(), HostRun.Text(menu, "Rows/Row/Score"));
 			Assert.Contains("\"maxwave_0\":\"31\"", File.ReadAllText(Path.Combine(data, "userdata.dat")));

@@ -27,7 +27,7 @@ namespace Tests
 			string data = MainMenuTests.Data("{\"share\":{\"gold\":\"1000\"},\"private\":{\"gunner\":{\"level\":\"1\",\"heart\":\"1\",\"skillpoint\":\"1\","
 				+ "\"W_USP\":\"1\",\"W_AWP\":\"5\",\"weapon\":\"W_AWP\",\"S_HP\":\"10\",\"S_DEF\":\"10\"}}}");
 			// A new run, a wave won, a gun bought and a skill raised, then pause's Exit.
-			string[] before = HostRun.Ok(data, "wait 2\ntap Start\nwait 1\ntap 0\nwait 1\ntap TypeA\ntap SelectController/Start\n" + Fight(30)
+			string[] before = HostRun.Ok(data, "wait 2\ntap Start\nwait 1\ntap 0\nwait 1\ntap TypeA\ntap SelectController/Start\n" + Fight(39)
 				+ "tap showShopDialog\nwait 0.3\ntap W_UZI\ntap Yes\ntap Skill\ntap S_HP\ntap Yes\ntap ShopDialog/Close\ntap showPauseDialog\nwait 0.2\nscreen\ntap PauseBox/Exit\n").Screen(0);
 			Assert.Equal("/ 925", MaxHP(before));
 
