@@ -6,7 +6,7 @@ public class AntennaEyes : Zombie
     public override void AwakePoolItem()
     {
         this.type = MonsterEnum.Type.Walk;
-        this.kind = MonsterEnum.Kind.Zombie;
+        this.kind = MonsterEnum.Kind.AntennaEyes;
         this.speed = 4f;
         this.atk = 20;
         this.atkSpeed = 1f;

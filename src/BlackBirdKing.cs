@@ -15,7 +15,8 @@ public class BlackBirdKing : BlackBird
         this.hp = 1500f;
         this.exp = 110;
         this.def = 15;
-        // This override replaces BlackBird's, so it repeats the handler unhook itself.
+        // This override replaces BlackBird's, so it repeats the handler unhook and the dive reset itself.
         this.animation.state.Complete -= new Spine.AnimationState.CompleteDelegate(this.onCompleteAttackReady);
+        this.attacking = false;
     }
 }

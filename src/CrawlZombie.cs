@@ -4,6 +4,12 @@ using System.Collections;
 public class CrawlZombie : Zombie {
 
     public tk2dSprite headSprite;
+    private Vector3 headPosition;
+
+    void Awake()
+    {
+        headPosition = headSprite.transform.localPosition;
+    }
 
     public override void AwakePoolItem()
     {
@@ -30,6 +36,10 @@ public class CrawlZombie : Zombie {
 		HPBar.transform.localPosition	= new Vector3(0f, 3.25f, 0f);
 
 		this.EnableCollider				= true;
+
+		// A head thrown by the last headshot goes back on, hidden, where it started.
+		headSprite.gameObject.SetActive(false);
+		headSprite.transform.localPosition	= headPosition;
 		
 		animation.AnimationName			= "walk";
 		animation.loop					= true;

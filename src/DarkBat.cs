@@ -104,6 +104,9 @@ public class DarkBat : Monster {
     {
         if (EnableCollider == true)
         {
+            // The corpse leaves the swoop's path, and the next use of the bat may swoop again.
+            LeanTween.cancel(gameObject);
+            ch = false;
 
             ObjectPool.Release(HPBar.gameObject);
 

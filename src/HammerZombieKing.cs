@@ -18,6 +18,7 @@ public class HammerZombieKing : HammerZombie
         this.exp = 200;
         this.def = 35;
         this.nockbackValue = 0.05f;
+        this.weaponCollider.enabled = true;
         this.enableWeapon = false;
         if (this.weaponCollider.GetComponent<MonsterOnCollisionPlayer>() == null)
             this.weaponCollider.gameObject.AddComponent<MonsterOnCollisionPlayer>();

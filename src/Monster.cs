@@ -188,13 +188,14 @@ public class Monster : MonoBehaviour, IMonster, IPoolItem
         float z = this.transform.position.z;
         if (this.UseGravity)
         {
+            this.IsGround = false;
             // At a 0.02 step, velocity drops by 1 per step and hits the -23 cap after 23 steps
             // from rest.
             this.velocityY -= Time.fixedDeltaTime * 50f;
             if (this.velocityY <= MAX_VELOCITY_Y)
                 this.velocityY = MAX_VELOCITY_Y;
             // Ground is checked only while falling or at rest: a ray 0.1 units down on layer 11,
-            // with y snapped to the ground object's pivot.
+            // with y snapped to the ground object's pivot. IsGround holds only for a step that finds it.
             if (this.velocityY <= 0f)
             {
                 RaycastHit2D raycastHit2D = Physics2D.Raycast(this.transform.position, -Vector2.up, 0.1f, 1 << 11);

@@ -62,8 +62,7 @@ public class MonsterGenInfo_3 : MonsterGenInfo
 			result.genPoint = 2.25f;
 			genInfo[idx].coolTime = 1.75f;
 		}
-		
-		if(wave >= 10)
+		else if(wave >= 10)
 		{
 			result.genPoint = 1.75f;
 			genInfo[idx].coolTime = 1.95f;
@@ -85,8 +84,7 @@ public class MonsterGenInfo_3 : MonsterGenInfo
 		{
 			result.genPoint = 2.5f;
 		}
-		
-		if(wave >= 10)
+		else if(wave >= 10)
 		{
 			result.genPoint = 2.25f;
 			genInfo[idx].coolTime = 2.1f;

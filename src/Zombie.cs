@@ -25,7 +25,7 @@ public class Zombie : Monster
 	}
 	
 	/// <summary>
-	/// Only resets stats and the HP bar position. Collider and animation are left as they are.
+	/// init() resets stats, colliders and the walk animation; then the HP bar is placed.
 	/// </summary>
 	public override void StartPoolItem ()
 	{

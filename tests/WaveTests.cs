@@ -138,6 +138,55 @@ namespace Tests
 			Assert.Contains(Host.Program.Screen(), l => l.StartsWith("object GameMap/WormKing "));
 		}
 
+		class Info3 : MonsterGenInfo_3
+		{
+			public float Cool(MonsterEnum.Kind kind) { return genInfo[(int)kind].coolTime; }
+		}
+
+		[Fact]
+		public void WorldThreesSnowMenAndBlackBirdsTakeTheWaveTwentyTierFromWaveTwenty()
+		{
+			var info = new Info3();
+			info.init();
+			var r = new MonsterGenInfo.GenResult();
+			foreach (var (wave, snowPoint, snowCool, birdPoint, birdCool) in new[] { (16, 1.75f, 1.95f, 2.25f, 2.1f), (20, 2.25f, 1.75f, 2.5f, 2f) })
+			{
+				info.SnowMan((int)MonsterEnum.Kind.SnowMan, wave, ref r);
+				Assert.Equal((snowPoint, snowCool), (r.genPoint, info.Cool(MonsterEnum.Kind.SnowMan)));
+				info.BlackBird((int)MonsterEnum.Kind.BlackBird, wave, ref r);
+				Assert.Equal((birdPoint, birdCool), (r.genPoint, info.Cool(MonsterEnum.Kind.BlackBird)));
+			}
+		}
+
+		// A monster released in the middle of a dive, or dead, comes back from the pool whole.
+		[Fact]
+		public void MonstersTakenAgainFromThePoolStartClean()
+		{
+			PlayRuleTests.Run("\"level\":\"1\"");
+			var bird = ObjectPool.Obtain("BlackBirdKing").GetComponent<BlackBirdKing>();
+			bird.attack();
+			ObjectPool.Release(bird.gameObject);
+			Assert.Same(bird, ObjectPool.Obtain("BlackBirdKing").GetComponent<BlackBirdKing>());
+			bird.transform.position = new Vector3(10, 3, 0);
+			Host.Program.Do("wait 0.5");
+			Assert.True(bird.transform.position.x < 9, "the bird stays at " + bird.transform.position.x);
+
+			var king = ObjectPool.Obtain("HammerZombieKing").GetComponent<HammerZombieKing>();
+			var crawl = ObjectPool.Obtain("CrawlZombie").GetComponent<CrawlZombie>();
+			Vector3 head = crawl.headSprite.transform.localPosition;
+			king.transform.position = crawl.transform.position = new Vector3(15, -4.5f, 0);
+			king.damaged(king.bodyCollider[0], 1000000);
+			crawl.damaged(crawl.headCollider[0], 1000000);
+			Assert.True(crawl.headSprite.gameObject.activeSelf);
+			Host.Program.Do("wait 2.2");
+			Assert.False(king.gameObject.activeSelf || crawl.gameObject.activeSelf);
+			Assert.Same(king, ObjectPool.Obtain("HammerZombieKing").GetComponent<HammerZombieKing>());
+			Assert.True(king.weaponCollider.enabled);
+			Assert.Same(crawl, ObjectPool.Obtain("CrawlZombie").GetComponent<CrawlZombie>());
+			Assert.False(crawl.headSprite.gameObject.activeSelf);
+			Assert.Equal(head, crawl.headSprite.transform.localPosition);
+		}
+
 		[Fact]
 		public void AFireballHurtsThePlayerOnceAndGoesBackToThePoolOrPastAWall()
 		{
