@@ -72,16 +72,16 @@ public class GameMap : MonoBehaviour
 
     static public void GameStart()
     {
-        // Destroy takes effect at the end of the frame, so the loop below destroys child 0 only. The
-        // player leaves the map first, so the hidden player that the Obtain below reuses stays alive;
-        // registPlayer puts it back under the map.
+        // Every child of the map goes (Destroy takes effect at the end of the frame, so the children
+        // keep their indices meanwhile). The player leaves the map first, so the hidden player that
+        // the Obtain below reuses stays alive; registPlayer puts it back under the map.
         if (self.player != null)
         {
             self.player.transform.parent = null;
         }
         for (int i = 0, count = self.transform.childCount; i < count; ++i)
         {
-            Destroy(self.transform.GetChild(0).gameObject);
+            Destroy(self.transform.GetChild(i).gameObject);
         }
         System.GC.Collect();
         Leaderboard.RemoveAllCache();

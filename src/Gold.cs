@@ -118,11 +118,11 @@ public class Gold : MonoBehaviour, IPoolItem {
 			// there.
 			if(transform.position.x >= rightWallX - 1) {
 				velocityX = 0;
-				transform.position = new Vector3(rightWallX - 1, transform.position.y, transform.position.z);
+				x = rightWallX - 1;
 			}
 			else if(transform.position.x <= leftWallX + 1) {
 				velocityX = 0;
-				transform.position = new Vector3(leftWallX + 1, transform.position.y, transform.position.z);
+				x = leftWallX + 1;
 			}
 		}
 

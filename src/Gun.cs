@@ -131,7 +131,7 @@ public class Gun : Weapon
         if (raycast.collider != null)
         {
             length = Vector3.Distance(point.transform.position, raycast.point);
-            IMonster monster = raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
+            IMonster monster = raycast.transform.parent == null ? null : raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
             if (monster != null)
             {
                 // ItemLevel is 1-based; level 1 reads the first entry.
@@ -178,7 +178,7 @@ public class Gun : Weapon
         if (raycast.collider == null) return null;
 
         Transform parent = raycast.transform.parent;
-        IMonster monster = parent.GetComponent(typeof(IMonster)) as IMonster;
+        IMonster monster = parent == null ? null : parent.GetComponent(typeof(IMonster)) as IMonster;
         if (monster == null) return null;
 
         return parent.gameObject;

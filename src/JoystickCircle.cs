@@ -114,8 +114,10 @@ public class JoystickCircle : MonoBehaviour {
 			}
 		}
 		else {
-			// The offset is cleared on release, so the next press starts unshifted.
+			// The offset and the first-frame mark are cleared on release, so the next press starts
+			// unshifted and JoystickCircleSemi aims only on a press.
 			revisionPos = Vector2.zero;
+			isFirstDown = false;
 		}
 	}
 

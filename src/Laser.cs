@@ -95,7 +95,7 @@ public class Laser : Gun
         if (raycast.collider != null)
         {
             length = Vector3.Distance(point.transform.position, raycast.point);
-            IMonster monster = raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
+            IMonster monster = raycast.transform.parent == null ? null : raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
             if (monster != null)
             {
                 // ItemLevel is 1-based; level 1 reads the first entry.

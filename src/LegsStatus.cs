@@ -33,7 +33,7 @@ public class LegsStatus : Status {
 		{
 			runAnimation.SetActive(true);
 			animation.AnimationName = "run";
-			animation.loop = false;
+			animation.loop = true;
 			Jump.SetActive(false);
 			front.SetActive(false);
 			back.SetActive(false);

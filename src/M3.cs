@@ -84,7 +84,7 @@ public class M3 : Gun
             if (raycast.collider != null)
             {
                 length = Vector3.Distance(point.transform.position, raycast.point);
-                IMonster monster = raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
+                IMonster monster = raycast.transform.parent == null ? null : raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
                 if (monster != null)
                 {
                     float distance = length;

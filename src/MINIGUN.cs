@@ -137,7 +137,7 @@ public class MINIGUN : Gun
         if (raycast.collider != null)
         {
             length = Vector3.Distance(point.transform.position, raycast.point);
-            IMonster monster = raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
+            IMonster monster = raycast.transform.parent == null ? null : raycast.transform.parent.GetComponent(typeof(IMonster)) as IMonster;
             if (monster != null)
             {
                 monster.damaged(raycast.collider, SimpleEnc.decInt(this.encAtks[this.Status.ItemLevel-1]), 0.1f);

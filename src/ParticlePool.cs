@@ -19,16 +19,17 @@ public class ParticlePool : MonoBehaviour {
 	{
 		for(int i = 0; i < effectList.Count; ++i)
 		{
-			if(effectList[i].isPlaying == false)
+			if(effectList[i].isPlaying == false && effectList[i].name == name)
 			{
 				effectList[i].gameObject.SetActive(true);
 				return effectList[i];
 			}
 		}
 		
-		// New systems load from Resources/Effects by name and stay under this object for later
-		// reuse.
+		// New systems load from Resources/Effects by name and stay under this object, under that
+		// name, for later reuse by the same name.
 		GameObject go = UnityEngine.Object.Instantiate(Resources.Load("Effects/"+name, typeof(GameObject))) as GameObject;
+		go.name = name;
 		ParticleSystem ps = go.GetComponent<ParticleSystem>();
 		ps.transform.parent = self;
 		effectList.Add(ps);

@@ -301,8 +301,8 @@ public class Player : MonoBehaviour, IPoolItem
 	/// </summary>
 	IEnumerator shotRevound(int dir, float f)
 	{
-		// This local shadows the field. The arm z is restored to this starting value.
-		float originAngleZ = armsChildObject.transform.localEulerAngles.z;
+		// The arm z is restored to the field originAngleZ, the rest angle that reset() leaves (0), and
+		// not to the angle at the start, which an overlapping recoil may have tilted.
 		for(int i = 0;i<5;++i)
 		{ 
 			yield return null;

@@ -110,6 +110,52 @@ namespace Tests
 			Assert.Equal(38 * 0.95f, Fire(player, zombie, zombie.transform.position.x, -2.5f), 2);
 		}
 
+		// A crate standing on its own (no parent) on the default layer takes the shot: a bullet is
+		// spent and the zombie behind it is not hit.
+		[Fact]
+		public void AShotIntoSceneryWithoutAParentIsSpentOnIt()
+		{
+			Monster zombie;
+			Player player = Range(12, out zombie);
+			new GameObject("Crate").AddComponent<BoxCollider2D>().size = new Vector2(1, 4);
+			Program.Find("Crate").transform.position = new Vector3(4, -2.5f, 0);
+			foreach (Item.Type type in new[] { Item.Type.W_USP, Item.Type.W_M3, Item.Type.W_MINIGUN, Item.Type.W_LASER })
+			{
+				IWeapon gun = Equip(player, type);
+				Assert.Equal(0, Fire(player, zombie, 4, -2.5f));
+				Assert.Equal(gun.MaxBullet - 1, gun.CurBullet);
+			}
+			Assert.Null(player.Weapon.shotRayCast(player.LookAt));
+		}
+
+		[Fact]
+		public void RecoilsFasterThanTheyEndLeaveTheArmAtRest()
+		{
+			Monster zombie;
+			Player player = Range(6, out zombie);
+			Equip(player, Item.Type.W_P90);
+			player.LookAt = 0;
+			for (int i = 0; i < 40; i++)
+			{
+				player.shot(0, 0);
+				Do("wait 0.02");
+			}
+			Assert.True(player.Weapon.CurBullet < player.Weapon.MaxBullet - 8);
+			Do("wait 0.3");
+			Assert.Equal(0, player.armsChildObject.transform.localEulerAngles.z);
+		}
+
+		[Fact]
+		public void TheEffectPoolHandsOutOnlyTheEffectAskedFor()
+		{
+			PlayRuleTests.Run("\"level\":\"1\"");
+			ParticleSystem blood = ParticlePool.obtain("Blood");
+			blood.Play();
+			Do("wait 1.1");
+			Assert.NotSame(blood, ParticlePool.obtain("BloodLarge"));
+			Assert.Same(blood, ParticlePool.obtain("Blood"));
+		}
+
 		[Fact]
 		public void EveryWeaponTypeEquipsAndFires()
 		{
