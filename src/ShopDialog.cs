@@ -26,6 +26,8 @@ public class ShopDialog : Dialog {
 	/// Closing equips lastSelectedWeapon, unpauses the map and hides the Android ad.
 	/// </summary>
 	public void onClose() {
+		// The tiles equip what the player picks, so the last pick is the weapon in hand.
+		lastSelectedWeapon = GameMap.Player.Weapon.Type;
 		GameMap.Player.eqiupWeapon(lastSelectedWeapon);
 		GameMap.IsPause = false;
 		UI.IsShownShopUI = false;

@@ -79,7 +79,7 @@ public class ShopSkill : ShopWeapon {
 
 			for(int i = 0; i < needSkills.Length; i++) {
 				Item.status st = Item.getItem(needSkills[i].skill);
-				if(st.ItemLevel >= needSkills[i].count) {
+				if(st == null || st.ItemLevel >= needSkills[i].count) {
 					needSkills[i].countText.text = string.Empty;
 				}
 				else {
@@ -122,8 +122,8 @@ public class ShopSkill : ShopWeapon {
 	}
 		
 	/// <summary>
-	/// Points and max level are rechecked at confirm time, since either may change while the box is
-	/// open.
+	/// Points, max level and prerequisites are rechecked at confirm time: either of the first two may
+	/// change while the box is open, and the tile's own box asks for points only.
 	/// </summary>
 	protected override void onUpgradeYes() {
 		Dialog dg = null;
@@ -132,6 +132,9 @@ public class ShopSkill : ShopWeapon {
 		}
 		else if(status.ItemLevel >= status.maxLevel) {
 			dg = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "INFOMATION", "Already this skill is max!", null);
+		}
+		else if(!IsCanUpgradeSkill()) {
+			dg = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "INFOMATION", "Not enough the need skills", null);
 		}
 		else {
 			// Order: raise level, run the onUpgrade hook, spend the point, redraw, then

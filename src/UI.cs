@@ -280,9 +280,10 @@ public class UI : MonoBehaviour {
 	public static void showGameOver()
 	{
 		// The flag is set before showing, so the back button and the shop see game over. The
-		// screen returns to the menu through showMainScene.
+		// screen stays on the game over, with its retry button and the ranking, until the player
+		// leaves it (retry, the ranking's close, or back, which runs showMainScene).
 		IsShownGameOver = true;
-		self.gameover.show(showMainScene);
+		self.gameover.show(null);
 	}
 	
 	

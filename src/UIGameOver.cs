@@ -28,6 +28,7 @@ public class UIGameOver : MonoBehaviour
 	public virtual void show(System.Action onCompleteShow)
 	{
 		gameObject.SetActive(true);
+		callback = onCompleteShow;
 
 		retryObject.SetActive(false);
 
@@ -60,6 +61,9 @@ public class UIGameOver : MonoBehaviour
 		retryObject.SetActive(true);
 		
 		showRank();
+
+		// The show is complete once the retry button and the ranking come in.
+		if(callback != null) callback();
 	}
 
 	private void showRank()

@@ -27,6 +27,8 @@ public class UILevelUP : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		
+		// The rise starts from y 2 every time, where the last one ended at 3.
+		transform.localPosition = new Vector3(0, 2, 0);
 		text.transform.localPosition = new Vector3(0, 2, 0);
 		text.color = new Color(1, 1, 1, 1);
 

@@ -97,6 +97,8 @@ public class UIRankDialog : Dialog
 				showError("We can't find your score");
 				retryError.SetActive(false);
 				userlistScroll.SetActive(false);
+			} else if( res == -4 ) {
+				showErrorNetwork();
 			} else {
 				userlistScroll.SetActive(false);
 				showError(res);
@@ -107,6 +109,7 @@ public class UIRankDialog : Dialog
 	private void showError(int errorNO)
 	{
 		error.SetActive(true);
+		retryError.SetActive(true);
 		
 		errorText.text	= "ERROR ( " + errorNO.ToString() + " )";
 	}
@@ -114,6 +117,7 @@ public class UIRankDialog : Dialog
 	private void showError(string str)
 	{
 		error.SetActive(true);
+		retryError.SetActive(true);
 		
 		errorText.text	= str;
 	}
@@ -121,6 +125,7 @@ public class UIRankDialog : Dialog
 	public void showErrorNetwork()
 	{
 		error.SetActive(true);
+		retryError.SetActive(true);
 		errorText.text	= "network error\nplease check the network";
 		progress.SetActive(false);
 	}

@@ -57,6 +57,10 @@ namespace Tests
 			Assert.Null(Text("Popup/MessageBox/Title"));
 			Assert.Equal(5, uzi.ItemLevel);
 			Assert.Equal(100000, PlayerData.Gold);
+
+			// Closing keeps the weapon picked in the shop as the one the next run equips.
+			Do("tap ShopDialog/Close");
+			Assert.Equal(Item.Type.W_UZI, PlayerData.publicDataWeaopn);
 		}
 
 		[Fact]
@@ -76,6 +80,10 @@ namespace Tests
 			Do("tap UpgradeSkillBox/No\nwait 0.2\ntap S_POWER/BuyUpgrade");
 			Assert.False(detail().EnableUpgradeButton);
 			Assert.Equal("2", count.text);
+			Do("tap UpgradeSkillBox/No\nwait 0.2\ntap S_POWER\ntap Yes");
+			Assert.Equal("Not enough the need skills", Text("MessageBoxAlert/Text"));
+			Assert.Equal(0, power.ItemLevel);
+			Do("tap MessageBoxAlert/Yes\nwait 0.2\ntap S_POWER/BuyUpgrade");
 
 			aim.ItemLevel = 2;
 			Do("tap UpgradeSkillBox/No\nwait 0.2\ntap S_POWER/BuyUpgrade");

@@ -51,13 +51,31 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ThreeStartsInARowKeepOneLivePlayer()
+		public void ThreeStartsInARowKeepOneLivePlayerAndNoCoinOfTheRunBefore()
 		{
 			Run("\"level\":\"1\"");
 			for (int i = 0; i < 3; i++)
 			{
-				Do("tap showPauseDialog", "wait 0.5", "tap PauseBox/Start", "wait 0.5");
+				Monster zombie = ObjectPool.Obtain("Zombie").GetComponent<Monster>();
+				zombie.transform.position = new Vector3(10, -4.5f, 0);
+				zombie.damaged(zombie.bodyCollider[0], 1000);
+				Do("wait 0.1", "tap showPauseDialog", "wait 0.5", "tap PauseBox/Start", "wait 0.5");
 				Assert.Single(Engine.SceneObjects(), go => go.activeInHierarchy && go.GetComponent<Player>() != null);
+				Assert.DoesNotContain(Engine.SceneObjects(), go => go.activeInHierarchy && go.GetComponent<Gold>() != null);
+			}
+		}
+
+		[Fact]
+		public void EachLevelUpRisesFromTheSameStart()
+		{
+			Player player = Run("\"level\":\"1\"");
+			for (int i = 0; i < 2; i++)
+			{
+				player.levelUP();
+				Do("wait 0.3");
+				Assert.InRange(player.uiLevelUP.transform.localPosition.y, 2.1f, 2.95f);
+				Do("wait 1.5");
+				Assert.False(player.uiLevelUP.gameObject.activeSelf);
 			}
 		}
 
@@ -155,6 +173,20 @@ namespace Tests
 			// The finger points 28 degrees up, over the zombie; the gun turns down onto its head.
 			Do("wait 0.1", "touch 1090 201");
 			Assert.InRange(player.LookAt, 17, 22);
+		}
+
+		[Fact]
+		public void TheStickLetGoAfterOneFrameAimsNoMoreUntilThePlayerTouchesItAgain()
+		{
+			Run("\"level\":\"1\",\"W_FAMAS\":\"1\"");
+			UI.JoystickType = 2;
+			UI.GameScene.ShowUI();
+			var stick = (JoystickCircleSemi)Object.FindObjectOfType(typeof(JoystickCircleSemi));
+			Do("wait 0.1", "touch 1090 201", "untouch");
+			float angle = stick.AngleZ;
+			ObjectPool.Obtain("Zombie").transform.position = new Vector3(6.7f, -4.5f, 0);
+			Do("wait 0.2");
+			Assert.Equal(angle, stick.AngleZ);
 		}
 	}
 }

@@ -145,14 +145,16 @@ namespace Tests
 		[Fact]
 		public void TheGameOverSceneShowsGameOverAndTheWeeklyRankOrTheNetworkError()
 		{
-			Begin(RankTests.Board(HostRun.NewData(), "gunner_0", "player1@test:Me:300:300", "p2:Bob:900000:900000"));
+			Begin(RankTests.Board(HostRun.NewData(), "gunner", "player1@test:Me:300:300", "p2:Bob:900000:900000"));
 			Do("wait 2\nload GameOver\nwait 0.1\ntap show\nwait 0.2");
 			Assert.Equal("GAME OVER", HostRun.Text(Host.Program.Screen().ToArray(), "GameOver/GameOverText"));
-			// Its own ranking stays parked off the screen; the game over reveals the game's ranking.
+			// Its own ranking comes in from off the screen once the game over is shown.
+			Assert.DoesNotContain(Host.Program.Screen(), l => l.Contains("GameOverScene/RankDialog"));
 			Do("wait 2.3");
-			Assert.Equal(new[] { "Bob", "Me" }, RankTests.Column(Host.Program.Screen().ToArray(), "Nick"));
+			string[] scene = Host.Program.Screen().Where(l => l.Contains("GameOverScene/RankDialog")).ToArray();
+			Assert.Equal(new[] { "Bob", "Me" }, RankTests.Column(scene, "Nick"));
 			Do("network off\ntap show\nwait 2.5\nnetwork on");
-			Assert.Equal("network error\\nplease check the network", HostRun.Text(Host.Program.Screen().ToArray(), "Error/Text"));
+			Assert.Equal("network error\\nplease check the network", HostRun.Text(Host.Program.Screen().ToArray(), "GameOverScene/RankDialog/Error/Text"));
 			Environment.SetEnvironmentVariable("DEVICE_ACCOUNT", null);
 		}
 
