@@ -42,7 +42,7 @@ public class BlackWorm : Monster {
 	/// </summary>
 	public override void die (Collider2D collider, float value)
 	{
-		if(EnableCollider == true) {
+		if(EnableCollider) {
 			
 			ObjectPool.Release(HPBar.gameObject);
 			

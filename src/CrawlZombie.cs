@@ -49,7 +49,7 @@ public class CrawlZombie : Zombie {
 	public override void die (Collider2D collider, float value)
 	{
 		// Runs only while the body collider is on, so later hits after death do nothing.
-		if(EnableBodyCollider == true)
+		if(EnableBodyCollider)
 		{
 			ObjectPool.Release(HPBar.gameObject);
 
@@ -58,7 +58,7 @@ public class CrawlZombie : Zombie {
 			// Headshot path: the head sprite is thrown under gravity, gold is scaled by 1.5 times
 			// the head bonus (1.2 gives 1.8), and release waits a fixed 2 s instead of the
 			// animation.
-			if(isHeadShot(collider) == true) {
+			if(isHeadShot(collider)) {
 				animation.AnimationName = "headshot";
 				AudioManager.instance.headShot.Play();
                 headSprite.gameObject.SetActive(true);

@@ -93,7 +93,7 @@ public class DarkBat : Monster {
     public override float damaged(Collider2D collider, float value, float nockbackValue = 0.1F)
     {
         // Headshots deal double damage, so 50 becomes 100.
-        if (isHeadShot(collider) == true) {
+        if (isHeadShot(collider)) {
             return base.damaged(collider, value * 2f, nockbackValue);
         }
 
@@ -102,7 +102,7 @@ public class DarkBat : Monster {
 
     public override void die(Collider2D collider, float value)
     {
-        if (EnableCollider == true)
+        if (EnableCollider)
         {
             // The corpse leaves the swoop's path, and the next use of the bat may swoop again.
             LeanTween.cancel(gameObject);
@@ -117,7 +117,7 @@ public class DarkBat : Monster {
 
             // A headshot only adds sounds and bonus gold. The fall and timing are the same either
             // way.
-            if (isHeadShot(collider) == true)
+            if (isHeadShot(collider))
             {
                 AudioManager.instance.headShot.Play();
                 AudioManager.instance.gore.Play();

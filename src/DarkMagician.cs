@@ -71,14 +71,14 @@ public class DarkMagician : Monster {
 	
 	public override void die (Collider2D collider, float value)
 	{
-		if(EnableCollider == true) {
+		if(EnableCollider) {
 
 			ObjectPool.Release(HPBar.gameObject);
 			
 			this.EnableCollider			= false;
 			
 			// Both paths play the same animation. A headshot adds sounds and bonus gold.
-			if(isHeadShot(collider) == true) {
+			if(isHeadShot(collider)) {
 				animation.AnimationName = "dead";
 				AudioManager.instance.headShot.Play();
                 AudioManager.instance.gore.Play();

@@ -36,11 +36,11 @@ public class DeathEye: DeathMouth  {
 	/// </summary>
 	public override float damaged (Collider2D collider, float value, float nockbackValue = 0.1F)
 	{
-		if(isHeadShot(collider) == true) {
+		if(isHeadShot(collider)) {
 			return base.damaged (collider, value * 2f, nockbackValue);
 		}
 		
-		if(isArmorShot(collider) == true) {
+		if(isArmorShot(collider)) {
 			return base.damaged (collider, value / 3f, nockbackValue);
 		}
 		

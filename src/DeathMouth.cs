@@ -60,7 +60,7 @@ public class DeathMouth : Zombie {
 	public override void die (Collider2D collider, float value)
 	{
 		// Runs once, because EnableCollider is cleared just below.
-		if(EnableCollider == true) {
+		if(EnableCollider) {
 			ObjectPool.Release(HPBar.gameObject);
 
             EnableCollider				= false;
@@ -76,7 +76,7 @@ public class DeathMouth : Zombie {
 			velocityX = MathUtil.random(-3, 3);
             UseGravity = true;
 
-			if(isHeadShot(collider) == true) {
+			if(isHeadShot(collider)) {
 				UseGravity = true;
 
 				AudioManager.instance.headShot.Play();

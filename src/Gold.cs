@@ -62,14 +62,14 @@ public class Gold : MonoBehaviour, IPoolItem {
 	void FixedUpdate () 
 	{
 		// Once both velocities are zero, the coin is left entirely to the bob tween.
-		if(GameMap.IsPause == true || (velocityY == 0 && velocityX == 0)) {
+		if(GameMap.IsPause || (velocityY == 0 && velocityX == 0)) {
 			return;
 		}
 		
 		float x = transform.position.x;
 		float y = transform.position.y;
 		float z = transform.position.z;
-		if(UseGravity == true) {
+		if(UseGravity) {
 			velocityY -= Time.fixedDeltaTime * 25f;
 
 			// Ground is only probed while falling, so the coin cannot land on the way up.
@@ -113,7 +113,7 @@ public class Gold : MonoBehaviour, IPoolItem {
 			}
 		}
 
-		if(velocityX != 0 || UseGravity == true) {
+		if(velocityX != 0 || UseGravity) {
 			// Keeps the coin at least one unit inside the walls and stops its sideways drift
 			// there.
 			if(transform.position.x >= rightWallX - 1) {
@@ -144,7 +144,7 @@ public class Gold : MonoBehaviour, IPoolItem {
 			}
 		} 
 		else {
-			if(rotate == true) {
+			if(rotate) {
 				// Spins 400 degrees per second about Y.
 				angleY = gold.transform.localEulerAngles.y + 400 * Time.deltaTime;
 				angleY = angleY % 360;

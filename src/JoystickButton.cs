@@ -43,7 +43,7 @@ public class JoystickButton : MonoBehaviour {
 			}
 		}
 		
-		if(isHit == true) {
+		if(isHit) {
 			if(isDown == false) {
 				isDown = true;
 
@@ -57,7 +57,7 @@ public class JoystickButton : MonoBehaviour {
 				}
 			}
 		}
-		else if(isDown == true) {
+		else if(isDown) {
 			isDown = false;
 
 			if(target != null) {

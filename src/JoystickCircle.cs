@@ -28,7 +28,7 @@ public class JoystickCircle : MonoBehaviour {
 
 	protected virtual void Update ()
 	{
-		if(GameMap.IsPause == true) {
+		if(GameMap.IsPause) {
 			return;
 		}
 		
@@ -72,7 +72,7 @@ public class JoystickCircle : MonoBehaviour {
             }
         }
 
-		if(isDown == true && r == false) {
+		if(isDown && r == false) {
 			isDown = false;
 		}
 
@@ -80,7 +80,7 @@ public class JoystickCircle : MonoBehaviour {
 			joystick.transform.localPosition = new Vector3(0f, 0f, 0f);
 		}
 
-		if(isDown == true) {
+		if(isDown) {
 			// The offset set by JoystickCircleSemi shifts the effective finger position.
 			mousePos += revisionPos;
 			
@@ -105,7 +105,7 @@ public class JoystickCircle : MonoBehaviour {
 			// the finger.
 			bool b = colliderLength <= Distance;
 
-			if(b == true) { // 원 밖에 있는 경우
+			if(b) { // 원 밖에 있는 경우
 				Vector3 pos = MathUtil.angleToPosition(AngleZ, colliderLength);
 				joystick.transform.localPosition = new Vector3(pos.y, pos.x, 0f);
 			}

@@ -14,7 +14,7 @@ public class JoystickCircleSemi : JoystickCircle {
 		
 		base.Update();
 
-		if(isFirstDown == true) {
+		if(isFirstDown) {
 			float angle = AngleZ;
 			if(-80f <= angle && angle < 90f) {
 				angle--;

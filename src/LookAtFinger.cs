@@ -12,7 +12,7 @@ public class LookAtFinger : MonoBehaviour
 	/// </summary>
 	void Update () 
 	{
-		if(GameMap.IsPause == true) {
+		if(GameMap.IsPause) {
 			return;
 		}
 		
@@ -38,7 +38,7 @@ public class LookAtFinger : MonoBehaviour
             }
         }
 
-		if(f == true) {
+		if(f) {
 			// Atan2 gives -180 to 180 degrees, with 0 pointing right.
 			Vector3 angle = new Vector3(0, 0, Mathf.Atan2(src.y, src.x) * Mathf.Rad2Deg);
 			GameMap.Player.LookAt = angle.z;

@@ -10,7 +10,7 @@ public class LookAtJoystick : MonoBehaviour
 	
 	void Update () 
 	{
-		if(joystick.IsDown == true) {
+		if(joystick.IsDown) {
 			// AngleZ 0 maps to a look angle of 90. A shot is requested every frame while held.
 			GameMap.Player.LookAt = -joystick.AngleZ + 90f;
 			GameMap.Player.shot(0f, 0f);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MonsterGenInfo_0 : MonsterGenInfo
 {
-	public MonsterGenInfo_0():base(){}
+	public MonsterGenInfo_0(){}
 	public override void init()
 	{
 		regist(MonsterEnum.Kind.Zombie);

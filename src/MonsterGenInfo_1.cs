@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MonsterGenInfo_1 : MonsterGenInfo
 {
-	public MonsterGenInfo_1():base(){}
+	public MonsterGenInfo_1(){}
 	public override void init()
 	{
 		regist(MonsterEnum.Kind.HammerZombie);

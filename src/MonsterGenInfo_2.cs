@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MonsterGenInfo_2 : MonsterGenInfo
 {
-	public MonsterGenInfo_2():base(){}
+	public MonsterGenInfo_2(){}
 	public override void init()
 	{
 		regist(MonsterEnum.Kind.FlyingCrab);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MonsterGenInfo_3 : MonsterGenInfo
 {
-	public MonsterGenInfo_3():base(){}
+	public MonsterGenInfo_3(){}
 	public override void init()
 	{
 		regiMonster(MonsterEnum.Kind.SnowMan);

@@ -54,7 +54,7 @@ public class Player : MonoBehaviour, IPoolItem
 		}
 		set
 		{
-			if(value == true)
+			if(value)
 			{
 				topAngleObject.transform.localEulerAngles = Vector3.zero;
 			}

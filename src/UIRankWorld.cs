@@ -25,7 +25,7 @@ public class UIRankWorld : MonoBehaviour {
 
     public bool Enable {
         get {
-            return (sprite.color.a == 1) ? true : false;
+            return sprite.color.a == 1;
         }
         set {
             float a = (value) ? 1 : 0.5F;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Worm : Zombie {
 
-	public Worm():base()
+	public Worm()
 	{}
 	
 	/// <summary>

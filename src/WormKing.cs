@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WormKing : Worm {
 
-	public WormKing():base()
+	public WormKing()
 	{ }
 	
 	/// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class Zombie : Monster
 {
-	public Zombie():base()
+	public Zombie()
 	{
 	}
 

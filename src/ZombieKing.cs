@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ZombieKing : Zombie
 {
-	public ZombieKing():base()
+	public ZombieKing()
 	{}
 
 	/// <summary>
