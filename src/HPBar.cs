@@ -12,7 +12,7 @@ public class HPBar : MonoBehaviour, IPoolItem {
 	/// and width is not clamped above 60.
 	/// </summary>
 	public void set(float maxHP, float curHP) {
-		float per = (float)curHP / maxHP;
+		float per = curHP / maxHP;
 		if(per <= 0) {
 			sprite.gameObject.SetActive(false);
 			per = 0;

@@ -40,8 +40,7 @@ public class LookAtFinger : MonoBehaviour
 
 		if(f) {
 			// Atan2 gives -180 to 180 degrees, with 0 pointing right.
-			Vector3 angle = new Vector3(0, 0, Mathf.Atan2(src.y, src.x) * Mathf.Rad2Deg);
-			GameMap.Player.LookAt = angle.z;
+			GameMap.Player.LookAt = Mathf.Atan2(src.y, src.x) * Mathf.Rad2Deg;
 			GameMap.Player.shot(dest.x, dest.y);
 		}
 	}

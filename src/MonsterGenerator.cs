@@ -45,9 +45,7 @@ public class MonsterGenerator : MonoBehaviour
 	/// </summary>
 	public static int waveToMonsterPoint( int wave )
 	{
-		int point = 0;
 		int incVal = wave <=5? 10 : 15;
-		point = (((wave/20)+1)* incVal)+ wave;
-		return point;
+		return (((wave/20)+1)* incVal)+ wave;
 	}
 }

@@ -9,10 +9,10 @@ public class MonsterOnCollisionPlayer : MonoBehaviour {
 	/// the overlap lasts.
 	/// </summary>
 	void OnTriggerEnter2D( Collider2D other ) {
-		monster.OnTriggerEnter2DEX(other, gameObject.name.ToString());
+		monster.OnTriggerEnter2DEX(other, gameObject.name);
 	}
 	
 	void OnTriggerStay2D( Collider2D other ) {
-		monster.OnTriggerEnter2DEX(other, gameObject.name.ToString());
+		monster.OnTriggerEnter2DEX(other, gameObject.name);
 	}
 }

@@ -444,8 +444,7 @@ public class PlayerData
 	public static int SkillPoint
 	{
 		get { 
-			int sp = int.Parse(PlayerData.self.skillPoint.Replace("_",string.Empty));
-			return sp;
+			return int.Parse(PlayerData.self.skillPoint.Replace("_",string.Empty));
 		}
 		set { PlayerData.self.skillPoint = "_"+value+"_";}		
 	}
@@ -621,7 +620,7 @@ public class PlayerData
 		for(int i=0; i<Item.WeaponList.Length; ++i)
 		{
 
-			Item.status w = Item.getItem((Item.Type)System.Enum.Parse(typeof(Item.Type), Item.WeaponList[i].type.ToString()));
+			Item.status w = Item.getItem(Item.WeaponList[i].type);
 			if(w != null)
 			{
 				w.ItemLevel = UserData.GetPrivateInt("gunner", Item.WeaponList[i].type.ToString());
@@ -631,7 +630,7 @@ public class PlayerData
 		
 		for(int i=0; i<Item.SkillList.Length; ++i)
 		{
-			Item.status w = Item.getItem((Item.Type)System.Enum.Parse(typeof(Item.Type), Item.SkillList[i].type.ToString()));
+			Item.status w = Item.getItem(Item.SkillList[i].type);
 			if(w != null)
 			{
 				w.ItemLevel = UserData.GetPrivateInt("gunner", Item.SkillList[i].type.ToString());
@@ -804,7 +803,7 @@ public class PlayerData
 				}
 				else if(item[0].Equals("maxwave"))
 				{
-					MaxWave = int.Parse(item[1].ToString().Split(':')[1]);
+					MaxWave = int.Parse(item[1].Split(':')[1]);
 				}
 				else if(item[0][0] == 'W' && item[0][1] == '_')
 				{

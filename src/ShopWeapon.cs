@@ -172,7 +172,7 @@ public class ShopWeapon : MonoBehaviour
 		
 		if(isEnoughGold())
 		{
-			temp = UIManager.showDialog((UICamera.Camera.transform.GetChild(0)), "UPGRADE","are you sure want to\n^c0AFFUPGRADE ^cFB0F"+status.name+" ^cFFFF?",onUpgradeYes,onUpgradeNo);
+			temp = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "UPGRADE","are you sure want to\n^c0AFFUPGRADE ^cFB0F"+status.name+" ^cFFFF?",onUpgradeYes,onUpgradeNo);
 		}else{	
 			temp = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "INFOMATION", "Not enough the gold", null);	
 		}

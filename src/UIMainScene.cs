@@ -64,7 +64,7 @@ public class UIMainScene : MonoBehaviour
 	{
 		hide();
 
-		var dialog = UIManager.showSelectWorld(transform, true);
+		UIManager.showSelectWorld(transform, true);
 
 		UI.showGoldInfo();
 	}
@@ -87,7 +87,7 @@ public class UIMainScene : MonoBehaviour
 		if(PlayerData.hasContinueData() && PlayerData.ContinueWorld() >= 0 && PlayerData.ContinueWave() >= 2)
 		{
 			var dialog = UIManager.showContinue(transform);
-			((ContinueDialog)dialog.GetComponent<ContinueDialog>()).show(onClickContinue);
+			dialog.GetComponent<ContinueDialog>().show(onClickContinue);
 		}
 		else
 		{

@@ -22,7 +22,7 @@ public class UIWorldList : UIDynamicList {
         int world = int.Parse(item.name);
         if(UserData.IsUnlockWorld(world)){
             GameMap.World = world;
-            Dialog dlg = UIManager.showSelectController(UI.self.mainScene.transform, true);
+            UIManager.showSelectController(UI.self.mainScene.transform, true);
         }else{
             if(PlayerData.Gold >= Define.Worlds[world].price){
                 dlg = UIManager.showDialog(UI.self.transform, "UNLOCK", "are you sure want to\n^c0AFFUNLOCK ^cFB0FWORLD " + world + " ^cFFFF?", onUnlockYes);
