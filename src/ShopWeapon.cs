@@ -149,7 +149,7 @@ public class ShopWeapon : MonoBehaviour
 				upgradeItem();
 			}else{
 				// 선택 가능
-				if((int)type < 1000)
+				if(type < Item.Type.SKILL)
 					GameMap.Player.eqiupWeapon(type);
 				// 다시 표기
 				refresh();

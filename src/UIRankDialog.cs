@@ -134,9 +134,9 @@ public class UIRankDialog : Dialog
 	{
 		error.SetActive(false);
 
-		// Comparing with 0, the enum's default value, sends this branch to the weekly tab even
-		// before any tab was chosen.
-		if(loading == 0) {
+		// Weekly is the enum's default value, so this branch also takes the weekly tab before
+		// any tab was chosen.
+		if(loading == Leaderboard.Type.Weekly) {
 			showWeekly();
 		} else if(loading == Leaderboard.Type.Total) {
 			showTotal();
