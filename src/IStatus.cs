@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A body part that takes the player's pose. Player.setStatus passes the new state to every body
+/// A body part that takes the player's pose. Player.notifiToBodies passes the new state to every body
 /// part.
 /// </summary>
 public interface IStatus
