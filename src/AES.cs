@@ -23,7 +23,7 @@ public class AES
      public static string Decrypt(string toDecrypt)
      {
          byte[] keyArray = System.Text.Encoding.UTF8.GetBytes(EncKeyCodeValueString);
-         byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
+         byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
          
          System.Security.Cryptography.RijndaelManaged rDel = new System.Security.Cryptography.RijndaelManaged();
          rDel.Key = keyArray;
@@ -31,7 +31,7 @@ public class AES
          rDel.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
          
          System.Security.Cryptography.ICryptoTransform cTransform = rDel.CreateDecryptor();
-         byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+         byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
          return System.Text.Encoding.UTF8.GetString(resultArray);
      }
 }

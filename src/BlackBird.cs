@@ -46,7 +46,7 @@ public class BlackBird : DarkBat
 
         this.atkTime += Time.deltaTime;
         this.atkBodyTime += Time.deltaTime;
-        var flag = false;
+        var startedAttack = false;
         if (this.atkTime >= this.atkSpeed && !this.attacking)
         {
             // Casts 20 units straight down on layer 8 only; the dive starts only if the first hit
@@ -55,11 +55,11 @@ public class BlackBird : DarkBat
             if (rayInfo.collider != null && rayInfo.collider.tag.Equals("Player") && this.curHP > 0f)
             {
                 this.attack();
-                flag = true;
+                startedAttack = true;
             }
         }
-        // On the frame an attack begins, flag keeps the bird from also moving.
-        if (!flag && !this.attacking && this.EnableCollider && !this.IsLockMove)
+        // On the frame an attack begins, startedAttack keeps the bird from also moving.
+        if (!startedAttack && !this.attacking && this.EnableCollider && !this.IsLockMove)
             this.move();
     }
 

@@ -44,8 +44,8 @@ public class DarkBat : Monster {
 	
 	public override void attack ()
 	{
-        // ch stays set for the whole swoop, until onAttackComplete.
-        ch = true;
+        // attackInProgress stays set for the whole swoop, until onAttackComplete.
+        attackInProgress = true;
 
         // Rotation y 0 gives 1, and the path then runs toward -x.
         int dir = (transform.localEulerAngles.y == 0f ? 1 : -1);
@@ -61,7 +61,7 @@ public class DarkBat : Monster {
 
     void onAttackComplete()
     {
-        ch = false;
+        attackInProgress = false;
 
         // Restarts the attack cooldown once the swoop ends.
         atkTime = 0;
@@ -106,7 +106,7 @@ public class DarkBat : Monster {
         {
             // The corpse leaves the swoop's path, and the next use of the bat may swoop again.
             LeanTween.cancel(gameObject);
-            ch = false;
+            attackInProgress = false;
 
             ObjectPool.Release(HPBar.gameObject);
 

@@ -228,13 +228,13 @@ public class GameMap : MonoBehaviour
         }
     }
 
-    static public void pushMonster(MonsterEnum.Kind monster, MonsterEnum.StatusRate status = null)
+    static public void pushMonster(MonsterEnum.Kind kind, MonsterEnum.StatusRate status = null)
     {
         if (status == null)
         {
             status = MonsterEnum.DefaultStatus;
         }
-        instance.leftMonsters.Add(new MonsterEnum(monster, status));
+        instance.leftMonsters.Add(new MonsterEnum(kind, status));
     }
 
     /// <summary>

@@ -29,10 +29,10 @@ public class JoystickButton : MonoBehaviour {
 		if(Input.touchCount > 0) {
 			for(int i=0; i<Input.touchCount; i++) {
 				Touch touch = Input.GetTouch(i);
-				Vector3 local = camera.ScreenToWorldPoint(touch.position);
+				Vector3 worldPos = camera.ScreenToWorldPoint(touch.position);
 				
-				touchPosition.x = local.x;
-				touchPosition.y = local.y;
+				touchPosition.x = worldPos.x;
+				touchPosition.y = worldPos.y;
 				
 				RaycastHit2D hit2D = Physics2D.Raycast(touchPosition, Vector2.zero, 10f, 1 << 5);
 				// One touch over the button is enough, so the scan stops there.

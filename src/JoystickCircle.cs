@@ -10,7 +10,7 @@ public class JoystickCircle : MonoBehaviour {
 	private Vector2 mousePos;
 	
 	private Vector2 defaultPos;
-	private float screenWidth;
+	private float halfScreenWidth;
 
 	public float colliderLength = 0f;
 	protected float firstAngleZ;
@@ -23,7 +23,7 @@ public class JoystickCircle : MonoBehaviour {
 
 	void Start ()
 	{
-		screenWidth = Screen.width / 2f;
+		halfScreenWidth = Screen.width / 2f;
 	}
 
 	protected virtual void Update ()
@@ -35,7 +35,7 @@ public class JoystickCircle : MonoBehaviour {
 		// The centre is reread every frame, so a moving background stays correct.
 		defaultPos = background.transform.position;
 
-		bool r = false;
+		bool hasRightTouch = false;
 
 		bool isHit = false;
 
@@ -53,7 +53,7 @@ public class JoystickCircle : MonoBehaviour {
 
 				// Any right-half touch keeps the stick held, even off the collider. mousePos
 				// follows the last such touch.
-				r = true;
+				hasRightTouch = true;
 
                 mousePos = UICamera.Camera.ScreenToWorldPoint(touch.position);
                 RaycastHit2D hit2D = Physics2D.Raycast(mousePos, Vector2.zero, 10f, 1 << 5);
@@ -72,7 +72,7 @@ public class JoystickCircle : MonoBehaviour {
             }
         }
 
-		if(isDown && r == false) {
+		if(isDown && hasRightTouch == false) {
 			isDown = false;
 		}
 
@@ -103,9 +103,9 @@ public class JoystickCircle : MonoBehaviour {
 
 			// Outside colliderLength the knob is pinned to the rim along AngleZ; inside it follows
 			// the finger.
-			bool b = colliderLength <= Distance;
+			bool isOutside = colliderLength <= Distance;
 
-			if(b) { // 원 밖에 있는 경우
+			if(isOutside) { // 원 밖에 있는 경우
 				Vector3 pos = MathUtil.angleToPosition(AngleZ, colliderLength);
 				joystick.transform.localPosition = new Vector3(pos.y, pos.x, 0f);
 			}

@@ -28,10 +28,10 @@ public class JoystickCircleSemi : JoystickCircle {
 			}
 
 			Player player = GameMap.Player;
-			GameObject obj = player.Weapon.shotRayCast(angle);
-			if(obj == null) {
-				Vector3 p = player.weaponParent.transform.GetChild(0).GetComponent<Gun>().point.transform.position;
-				RaycastHit2D hit2d = Physics2D.BoxCast(p, new Vector2(20f, 1.1f), AngleZ, MathUtil.angleToPosition(angle, 100f), 100f, (1 << 0) | (1 << 10));
+			GameObject hitMonster = player.Weapon.shotRayCast(angle);
+			if(hitMonster == null) {
+				Vector3 muzzlePos = player.weaponParent.transform.GetChild(0).GetComponent<Gun>().point.transform.position;
+				RaycastHit2D hit2d = Physics2D.BoxCast(muzzlePos, new Vector2(20f, 1.1f), AngleZ, MathUtil.angleToPosition(angle, 100f), 100f, (1 << 0) | (1 << 10));
 				if(hit2d.collider != null) {
 					angle = MathUtil.toAngle(player.weaponParent.transform.position, hit2d.point);
 					AngleZ = angle;

@@ -16,32 +16,32 @@ public class LookAtFinger : MonoBehaviour
 			return;
 		}
 		
-		bool f = false;
+		bool isAiming = false;
 
-		Vector3 src = Vector3.zero;
-		Vector3 dest = Vector3.zero;
+		Vector3 aimDir = Vector3.zero;
+		Vector3 weaponScreenPos = Vector3.zero;
         for (int i = 0; i < Input.touchCount; i++)
         {
 			Touch touch = Input.GetTouch(i);
 
 			Vector3 pos = Camera.main.ScreenToWorldPoint(touch.position);
 
-			bool b = Joystick.IsCollidingButton(touch.position);
-			if(b == false) {
+			bool isOnButton = Joystick.IsCollidingButton(touch.position);
+			if(isOnButton == false) {
                 // Screen position of the weapon, which is also what shot receives.
-                dest = Camera.main.WorldToScreenPoint(GameMap.Player.WeaponTranfrom.position);
+                weaponScreenPos = Camera.main.WorldToScreenPoint(GameMap.Player.WeaponTranfrom.position);
 
-                src = new Vector3(touch.position.x, touch.position.y, 0) - dest;
+                aimDir = new Vector3(touch.position.x, touch.position.y, 0) - weaponScreenPos;
 				
-				f = true;
+				isAiming = true;
 				break;
             }
         }
 
-		if(f) {
+		if(isAiming) {
 			// Atan2 gives -180 to 180 degrees, with 0 pointing right.
-			GameMap.Player.LookAt = Mathf.Atan2(src.y, src.x) * Mathf.Rad2Deg;
-			GameMap.Player.shot(dest.x, dest.y);
+			GameMap.Player.LookAt = Mathf.Atan2(aimDir.y, aimDir.x) * Mathf.Rad2Deg;
+			GameMap.Player.shot(weaponScreenPos.x, weaponScreenPos.y);
 		}
 	}
 }

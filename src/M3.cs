@@ -96,8 +96,8 @@ public class M3 : Gun
                     if (half < distance)
                     {
                         distance -= half;
-                        float red = this.reducePercent * (distance / half);
-                        damage -= damage * red;
+                        float reduction = this.reducePercent * (distance / half);
+                        damage -= damage * reduction;
                         // The floor of 1 keeps a hit from dealing zero or negative damage.
                         if (damage <= 0)
                         {

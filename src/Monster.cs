@@ -64,7 +64,7 @@ public class Monster : MonoBehaviour, IMonster, IPoolItem
 
     protected float atkBodyTime;
 
-    protected bool ch;
+    protected bool attackInProgress;
 
     /// <summary>
     /// Minimum seconds between body-contact hits on the player.
@@ -166,7 +166,7 @@ public class Monster : MonoBehaviour, IMonster, IPoolItem
         // of range.
         if (Vector3.Distance(this.transform.position, GameMap.Player.transform.position) <= this.atkRange && this.curHP > 0f)
         {
-            if (this.atkTime < this.atkSpeed || this.ch)
+            if (this.atkTime < this.atkSpeed || this.attackInProgress)
                 return;
             this.attack();
         }
@@ -267,12 +267,12 @@ public class Monster : MonoBehaviour, IMonster, IPoolItem
         {
             GameMap.deadMonster(this);
             // Level is read before exp is added, so a level gained by this kill triggers levelUP.
-            int level = PlayerData.Level;
+            int playerLevelBefore = PlayerData.Level;
             if (headShot)
                 PlayerData.Exp += (int)(this.exp * PlayerData.AbilityDef.BonusExpSkill() * PlayerData.AbilityDef.HeadBonusExpSkill());
             else
                 PlayerData.Exp += (int)(this.exp * PlayerData.AbilityDef.BonusExpSkill());
-            if (level < PlayerData.Level)
+            if (playerLevelBefore < PlayerData.Level)
                 GameMap.Player.levelUP();
             if (headShot)
             {
@@ -326,36 +326,36 @@ public class Monster : MonoBehaviour, IMonster, IPoolItem
         int remaining = (int)(this.gold * bonus * PlayerData.AbilityDef.BonusGoldSkill());
         while (1 <= remaining)
         {
-            Gold gold = null;
+            Gold coin = null;
             if (remaining >= 100)
             {
-                gold = ObjectPool.Obtain("Gold100").GetComponent<Gold>();
+                coin = ObjectPool.Obtain("Gold100").GetComponent<Gold>();
                 remaining -= 100;
             }
             else if (remaining >= 50)
             {
-                gold = ObjectPool.Obtain("Gold50").GetComponent<Gold>();
+                coin = ObjectPool.Obtain("Gold50").GetComponent<Gold>();
                 remaining -= 50;
             }
             else if (remaining >= 10)
             {
-                gold = ObjectPool.Obtain("Gold10").GetComponent<Gold>();
+                coin = ObjectPool.Obtain("Gold10").GetComponent<Gold>();
                 remaining -= 10;
             }
             else if (remaining >= 5)
             {
-                gold = ObjectPool.Obtain("Gold5").GetComponent<Gold>();
+                coin = ObjectPool.Obtain("Gold5").GetComponent<Gold>();
                 remaining -= 5;
             }
             else
             {
-                gold = ObjectPool.Obtain("Gold1").GetComponent<Gold>();
+                coin = ObjectPool.Obtain("Gold1").GetComponent<Gold>();
                 remaining--;
             }
             // Spawned at the monster, then moved under the map so the coins outlive it.
-            gold.transform.parent = this.transform;
-            gold.transform.localPosition = Vector3.zero;
-            gold.transform.parent = GameMap.instance.transform;
+            coin.transform.parent = this.transform;
+            coin.transform.localPosition = Vector3.zero;
+            coin.transform.parent = GameMap.instance.transform;
         }
     }
 

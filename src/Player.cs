@@ -299,7 +299,7 @@ public class Player : MonoBehaviour, IPoolItem
 	/// Recoil grows over five frames, then everything snaps back on the sixth. At force 1 the top
 	/// peaks at 0.1 offset and 15°, the arms at 0.185 and 20°.
 	/// </summary>
-	IEnumerator shotRevound(int dir, float f)
+	IEnumerator shotRevound(int dir, float force)
 	{
 		// The arm z is restored to the field originAngleZ, the rest angle that reset() leaves (0), and
 		// not to the angle at the start, which an overlapping recoil may have tilted.
@@ -307,13 +307,13 @@ public class Player : MonoBehaviour, IPoolItem
 		{ 
 			yield return null;
 			
-			topMoveObject.transform.localPosition = new Vector3(-((i+1) * 0.02f)*dir*f, ((i+1) * 0.02f)*dir*f, 0);
-			topMoveObject.transform.localEulerAngles = new Vector3(0, 0, ((i+1)*3)*dir*f);
+			topMoveObject.transform.localPosition = new Vector3(-((i+1) * 0.02f)*dir*force, ((i+1) * 0.02f)*dir*force, 0);
+			topMoveObject.transform.localEulerAngles = new Vector3(0, 0, ((i+1)*3)*dir*force);
 			
-			armsObject.transform.localPosition = new Vector3(-((i+1) * 0.037f)*dir*f, 0, 0);
+			armsObject.transform.localPosition = new Vector3(-((i+1) * 0.037f)*dir*force, 0, 0);
 			armsChildObject.transform.localEulerAngles = new Vector3(0
 				,armsChildObject.transform.localEulerAngles.y                                                 
-				, originAngleZ + ((i+1)*4f * f * dir));
+				, originAngleZ + ((i+1)*4f * force * dir));
 		}
 		
 		yield return null;

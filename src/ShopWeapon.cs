@@ -168,29 +168,29 @@ public class ShopWeapon : MonoBehaviour
 		if(status.ItemLevel >= status.upgradePrice.Length+1)
 			return;
 		
-		Dialog temp;
+		Dialog dialog;
 		
 		if(isEnoughGold())
 		{
-			temp = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "UPGRADE","are you sure want to\n^c0AFFUPGRADE ^cFB0F"+status.name+" ^cFFFF?",onUpgradeYes,onUpgradeNo);
+			dialog = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "UPGRADE","are you sure want to\n^c0AFFUPGRADE ^cFB0F"+status.name+" ^cFFFF?",onUpgradeYes,onUpgradeNo);
 		}else{	
-			temp = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "INFOMATION", "Not enough the gold", null);	
+			dialog = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "INFOMATION", "Not enough the gold", null);	
 		}
 		
-		temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, temp.transform.localPosition.y, -5);
+		dialog.transform.localPosition = new Vector3(dialog.transform.localPosition.x, dialog.transform.localPosition.y, -5);
 	}
 	
 	protected void buyItem()
 	{	
-		Dialog temp;
+		Dialog dialog;
 		if(isEnoughGold())
 		{
-			temp = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "BUY","are you sure want to\n^c0AFFBUY ^cFB0F"+status.name+" ^cFFFF?",onBuyYes,onBuyNo);
+			dialog = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "BUY","are you sure want to\n^c0AFFBUY ^cFB0F"+status.name+" ^cFFFF?",onBuyYes,onBuyNo);
 		}else{
-			temp = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "INFOMATION", "Not enough the gold", null);	
+			dialog = UIManager.showDialog(UICamera.Camera.transform.GetChild(0), "INFOMATION", "Not enough the gold", null);	
 		}
 		
-		temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, temp.transform.localPosition.y, -5);
+		dialog.transform.localPosition = new Vector3(dialog.transform.localPosition.x, dialog.transform.localPosition.y, -5);
 	}
 	
 	protected bool isEnoughGold()

@@ -31,18 +31,18 @@ public class UIDynamicList : UIList {
         // One extra copy covers partly visible items at the edges. With visible 10 and stride 3:
         // ceil(3.33) = 4, plus 1 gives 5.
         maxVisibleItems = Mathf.CeilToInt(scrollableArea.VisibleAreaLength / itemStride) + 1;
-        float defaultSpacing = 0f;
+        float nextPosition = 0f;
         for (int i = 0; i < maxVisibleItems; ++i) {
             tk2dUILayout item = Instantiate(prefabItem) as tk2dUILayout;  
             item.transform.parent = scrollableArea.contentContainer.transform;
 			if(scrollableArea.scrollAxes == tk2dUIScrollableArea.Axes.XAxis)
 			{
-				item.transform.localPosition = new Vector3(defaultSpacing, 0, 0);
-				defaultSpacing += itemStride;
+				item.transform.localPosition = new Vector3(nextPosition, 0, 0);
+				nextPosition += itemStride;
 			}else
 			{
-				item.transform.localPosition = new Vector3(0, defaultSpacing, 0);
-				defaultSpacing -= itemStride;
+				item.transform.localPosition = new Vector3(0, nextPosition, 0);
+				nextPosition -= itemStride;
 			}
             DoSetActive(item.transform, false);
             unusedContentItems.Add(item.transform);

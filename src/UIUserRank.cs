@@ -21,8 +21,8 @@ public class UIUserRank : MonoBehaviour {
         Index = idx;
     }
 
-    public void highlight(bool flag = true){
-        if(flag){
+    public void highlight(bool isOn = true){
+        if(isOn){
             board.color = new Color(170/255F, 1, 128/255F, 1);
         }else{
             board.color = new Color(128/255F, 202/255F, 1, 1);

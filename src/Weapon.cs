@@ -79,16 +79,16 @@ public class Weapon : MonoBehaviour, IWeapon
     }
 
     /// <summary>
-    /// This frees and hides every entry holding obj.
+    /// This frees and hides every entry holding effect.
     /// </summary>
-    protected void releaseEffect(GameObject obj)
+    protected void releaseEffect(GameObject effect)
     {
         for (int i = 0; i < effectPool.Count; i++)
         {
-            if (effectPool[i].effect == obj)
+            if (effectPool[i].effect == effect)
             {
                 effectPool[i].isUsing = false;
-                obj.gameObject.SetActive(false);
+                effect.gameObject.SetActive(false);
             }
         }
     }
@@ -103,7 +103,7 @@ public class Weapon : MonoBehaviour, IWeapon
         return null;
     }
 
-    virtual public IEnumerator shotAnimation(GameObject arg)
+    virtual public IEnumerator shotAnimation(GameObject effect)
     {
         yield return null;
     }
